@@ -1,0 +1,44 @@
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using Android.Webkit;
+using Evmetor.Android.Model;
+
+namespace Evmetor.Android
+{
+	/// <summary>
+	/// Handling rotation itself stops the activity being recreated, so the page is not reloaded.
+	/// </summary>
+	[Activity(Label = "Claim Information", ConfigurationChanges=ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
+	public class ClaimListWebViewController:BaseTMSActivity
+	{
+		WebView webView;
+		protected override void OnCreate (Bundle savedInstanceState)
+		{
+			base.OnCreate (savedInstanceState);
+
+			// Set our view from the "main" layout resource
+			SetContentView (Resource.Layout.ClaimListWebView);
+
+			webView = FindViewById<WebView> (Resource.Id.webView);
+
+
+			// A restored WebView keeps its page; a new one loads it again.
+			if (savedInstanceState != null) {
+				webView.RestoreState(savedInstanceState);
+			} else {
+				var cred = Resources.GetString(Resource.String.carrierID);
+				webView.Settings.JavaScriptEnabled = true; 
+				webView.Settings.SetPluginState(WebSettings.PluginState.On);
+				webView.LoadUrl(string.Format("https://images.fleetportal.example/ViewDamages.aspx?vehicleID={0}&carrier={1}", TMSConnector.SelectedVehicle.ID,cred));
+			}
+
+		}
+
+		protected override void OnSaveInstanceState(Bundle outState)
+		{
+			base.OnSaveInstanceState (outState);
+			webView.SaveState(outState);
+		}
+	}
+}

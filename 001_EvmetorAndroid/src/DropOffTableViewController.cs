@@ -1,0 +1,143 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Evmetor.Android.Model;
+using System.Linq;
+using System.Collections.Generic;
+using Evmetor.Android.Utility;
+using System;
+
+namespace Evmetor.Android
+{
+    [Activity (Label = "Drop-off Selection")]
+    class DropOffTableViewController : BaseTMSActivity
+    {
+        ListView PickupTableList;
+        ToggleButton SelectAll;
+        Button Pickup;
+        VehicleSelectionListAdapter ListAdapter;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.DropOffTable);
+            InitializeSelectedLoadDropoff();
+
+            // Initialize the member variables
+            PickupTableList = FindViewById<ListView>(Resource.Id.DropOffTableList);
+            PickupTableList.Divider = null;
+            PickupTableList.DividerHeight = 0;
+
+            ListAdapter = new VehicleSelectionListAdapter(this, Resource.Layout.SimpleListItem, Resource.Layout.VehicleSelectionRow, populateData(),TMSConnector.SelectedLoadDropoff);
+			PickupTableList.Adapter = ListAdapter;
+
+            SelectAll = FindViewById<ToggleButton>(Resource.Id.SelectAllButton);
+			// Toggling select-all marks every vehicle for the chosen destination as ready, even
+			// when the toggle is switched off.
+			SelectAll.Click += delegate {
+				ListAdapter.EnableAllItems(SelectAll.Checked);
+				foreach(Vehicle v in TMSConnector.SelectedLoadDropoff){
+					if(v.Destination == TMSConnector.SelectedDestination){
+						v.IsReadyForStatusChange = true;
+					}
+				} 
+
+
+			};
+
+            Pickup = FindViewById<Button>(Resource.Id.NextButton);
+			Pickup.Text = "DROP-OFF";
+
+            Pickup.Click += delegate {
+                        
+                // With select-all off, only the ticked VINs are marked ready; with nothing ticked
+                // none are marked here.
+                if(!SelectAll.Checked && ListAdapter.SelectedItems.Count != 0)
+                {
+					List<Vehicle> selectedVehicles = TMSConnector.SelectedLoadDropoff.Where(V => ListAdapter.SelectedItems.Contains(V.VIN)).ToList();
+					foreach(var v in selectedVehicles){
+						v.IsReadyForStatusChange = true;
+					}
+                }
+                // The status update runs under the progress dialog; the load screen opens whatever
+                // the returned result.
+                UIHelper.ShowProgressBar(this, "Processing", "please wait...", () => {
+					bool result = new CrownWebService(this).UpdateVinStatusToD();
+				},()=>{
+                                
+				    Intent k = new Intent(this,typeof(SelectedLoadViewController));
+				    StartActivity(k);
+
+                    Finish();
+                });
+            };
+
+
+        }
+
+        protected override void OnResume ()
+        {
+            base.OnResume ();
+            InitializeSelectedLoadDropoff();
+        }
+
+        /// <summary>
+        /// Rebuilds the selected load and destination from preferences when in-memory state was
+        /// lost, for example after the process was killed.
+        /// </summary>
+        void InitializeSelectedLoadDropoff(){
+			if (TMSConnector.SelectedLoadDropoff == null) {
+				TMSConnector.getLoadsSync (this);
+				SharedPreferenceHelper shared = new SharedPreferenceHelper (this);
+				// Relies on the saved position still indexing the reloaded DriverLoads list.
+				TMSConnector.SelectedLoad = TMSConnector.DriverLoads [shared.GetInt ("SelectedLoadPosition")];
+				TMSConnector.setSelectedLoad ();
+			    TMSConnector.SelectedDestination = shared.GetString ("SelectedDestination");
+			}
+		}
+
+
+		public override bool OnOptionsItemSelected (IMenuItem item)
+		{
+
+			int itemId = item.ItemId;
+			switch (itemId) {
+			case Resource.Id.logout:
+				TMSConnector.CurrentDriver.shouldSavePassword = false;
+				Intent k = new Intent (this, typeof(RootPageController));
+				k.AddFlags (ActivityFlags.ClearTop);
+				StartActivity (k);
+				break;
+			}
+			return base.OnOptionsItemSelected (item);
+		}
+
+		public override bool OnCreateOptionsMenu (IMenu menu)
+		{
+			this.MenuInflater.Inflate (Resource.Menu.driver_settings_menu, menu);
+
+			return true;
+		}
+
+        /// <summary>
+        /// Builds one "From origin To destination" row per distinct origin for the selected
+        /// destination.
+        /// </summary>
+        private List<String> populateData()
+        {
+            List<String> formattedString = new List<string>();
+
+			IEnumerable<Vehicle> splitVehicles = TMSConnector.SelectedLoadDropoff;
+			foreach(string destination in splitVehicles.Where(V => V.Destination == TMSConnector.SelectedDestination)
+				.Select(V => V.Origin).Distinct()){
+				string d = string.Format ("From {0} To {1}",destination,TMSConnector.SelectedDestination);
+				formattedString.Add (d);
+			}
+
+            return formattedString;
+        }
+            
+    }
+}

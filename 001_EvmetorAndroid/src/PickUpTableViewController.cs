@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+using Evmetor.Android.Model;
+using Evmetor.Android.Utility;
+
+namespace Evmetor.Android
+{
+	[Activity (Label = "Pickup Selection")]
+	class PickUpTableViewController : BaseTMSActivity
+	{
+		ListView PickupTableList;
+		ToggleButton SelectAll;
+		Button Pickup;
+		VehicleSelectionListAdapter ListAdapter;
+
+		protected override void OnCreate (Bundle savedInstanceState)
+		{			
+			base.OnCreate (savedInstanceState);			
+			SetContentView (Resource.Layout.PickUpTableLayout);
+			// Must run before populateData and the adapter, which read SelectedLoadPickup and
+			// SelectedOrigin.
+			InitializeSelectedLoadPickUp ();
+
+			PickupTableList = FindViewById<ListView> (Resource.Id.PickupTableList);
+			PickupTableList.Divider = null;
+			PickupTableList.DividerHeight = 0;
+
+			/* Setup the listview to load the cells with the selection temples */
+			ListAdapter = new VehicleSelectionListAdapter (this, Resource.Layout.CrossPlatformSingleSelectionView, 2130968606, populateData (), TMSConnector.SelectedLoadPickup);
+
+			PickupTableList.Adapter = ListAdapter;
+			/* Initialize and connect SelectAll button */
+			SelectAll = FindViewById<ToggleButton> (Resource.Id.SelectAll);
+			// Select all marks every vehicle of the selected origin ready, but unchecking does not
+			// clear the flag.
+			SelectAll.Click += (object sender, EventArgs e) => {
+				ListAdapter.EnableAllItems (SelectAll.Checked);
+				foreach (Vehicle vehicle in TMSConnector.SelectedLoadPickup) {
+					if (vehicle.Origin == TMSConnector.SelectedOrigin) {						
+						vehicle.IsReadyForStatusChange = true;						
+					}
+				}
+			};
+
+			/* Initialize and connect pickup button */
+			Pickup = FindViewById<Button> (Resource.Id.Pickup);
+			Pickup.Click += async (object sender, EventArgs e) => {				
+				/*update objects that are checked to status U */
+				if(!SelectAll.Checked && ListAdapter.SelectedItems.Count != 0)
+				{
+					// SelectedItems holds VINs, matched against each vehicle's VIN.
+					List<Vehicle> vehicles = TMSConnector.SelectedLoadPickup.Where(V => ListAdapter.SelectedItems.Contains(V.VIN)).ToList();
+					foreach (Vehicle v in vehicles) {
+						v.IsReadyForStatusChange = true;
+					}
+				}
+				// The next screen opens whatever the update result, since success is not read.
+				await UIHelper.ShowProgressBarAsync (this, "Processing", "please wait...", async () =>  {
+					bool success = await new CrownWebService(this).UpdateVinStatusToU();
+				}, () => {
+					Intent intent = new Intent (this, typeof(SelectedLoadViewController));
+					StartActivity (intent);
+					Finish ();
+				});
+
+
+			};
+		}
+
+
+		public override bool OnCreateOptionsMenu (IMenu menu)
+		{
+			MenuInflater.Inflate (Resource.Menu.RootDriverMenu, menu);
+			return true;
+		}
+
+		public override bool OnOptionsItemSelected(IMenuItem item)
+		{
+			switch (item.ItemId)
+			{
+			case (Resource.Id.action_logout):
+				// Clearing the saved-password flag before returning to the root page keeps the
+				// login from being restored.
+				TMSConnector.CurrentDriver.shouldSavePassword = false;
+				Intent intent2 = new Intent(ApplicationContext, typeof(RootPageController));
+				// ClearTop removes activities above the root page so Back does not return into the
+				// signed-in screens.
+				intent2.AddFlags(ActivityFlags.ClearTop);
+				StartActivity(intent2);
+				break;
+			}
+
+			return base.OnOptionsItemSelected(item);
+		}
+
+		protected override void OnResume ()
+		{
+			base.OnResume ();
+			// Reloads state that may have been dropped while the activity was in the background.
+			InitializeSelectedLoadPickUp ();			
+		}
+
+		void InitializeSelectedLoadPickUp ()
+		{
+			if (TMSConnector.SelectedLoadPickup == null) {
+				Log.Debug ("TMSLogger", "In PickUpTableViewController InitializeSelectedLoadPickUp()");
+				TMSConnector.getLoadsSync (this);
+				SharedPreferenceHelper helper = new SharedPreferenceHelper (this);
+				TMSConnector.SelectedLoad = TMSConnector.DriverLoads [helper.GetInt ("SelectedLoadPosition")];
+				TMSConnector.setSelectedLoad ();
+				TMSConnector.SelectedOrigin = helper.GetString ("SelectedOrigin");
+			}
+		}
+
+		List<string> populateData ()
+		{
+			List<string> destination = new List<string> ();
+
+			// One row per distinct destination, so vehicles sharing a route appear once.
+			foreach (string v in TMSConnector.SelectedLoadPickup.Where(V => V.Origin == TMSConnector.SelectedOrigin).Select(V => V.Destination).Distinct()) {
+				string data = string.Format ("From {0} To {1}", TMSConnector.SelectedOrigin, v);
+				destination.Add (data);
+			}
+			return destination;
+		}
+	}
+}

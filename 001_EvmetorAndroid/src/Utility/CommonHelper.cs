@@ -1,0 +1,134 @@
+using Android.Content;
+using Android.Net;
+using Android.OS;
+using Android.Preferences;
+using Android.Util;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace Evmetor.Android.Utility
+{
+    public class CustomTuple<T, T2>
+    {
+        public CustomTuple(T item, T2 item2)
+        {
+            Item = item;
+            Item2 = item2;
+        }
+
+        public T Item { get; set; }
+
+        public T2 Item2 { get; set; }
+    }
+
+    public class SharedPreferenceHelper
+    {
+        ISharedPreferences sharedPreferences;
+
+        public SharedPreferenceHelper(Context activity)
+        {
+            sharedPreferences = PreferenceManager.GetDefaultSharedPreferences(activity);
+        }
+
+        public void Add(string key, string value)
+        {
+            var prefEditor = sharedPreferences.Edit();
+            prefEditor.PutString(key, value);
+            prefEditor.Apply();
+        }
+
+        /// <summary>
+        /// Stored as "key:value," per pair, always with a trailing comma; a null value becomes
+        /// empty. Keys or values containing ':' or ',' do not round-trip.
+        /// </summary>
+        public void Add(string key, Dictionary<string, string> pairs)
+        {
+            var values = new StringBuilder();
+            foreach (var pair in pairs)
+            {
+                values.Append(string.Format("{0}:{1},", pair.Key, pair.Value ?? ""));
+            }
+            var prefEditor = sharedPreferences.Edit();
+            prefEditor.PutString(key, values.ToString());
+            Log.Debug("TMSLogger", string.Format("putting {0} to shared preference", values.ToString()));
+            prefEditor.Apply();
+        }
+
+        public void Add(string key, byte[] bytes)
+        {
+            // Base64 with Default flags inserts line breaks; GetBytes decodes with the same flags.
+            string stringBytes = Base64.EncodeToString(bytes, Base64Flags.Default);
+            var prefEditor = sharedPreferences.Edit();
+            prefEditor.PutString(key, stringBytes);
+            Log.Debug("TMSLogger", string.Format("putting {0} to shared preference", stringBytes));
+            prefEditor.Apply();
+        }
+
+        public void Add(string key, int value)
+        {
+            var prefEditor = sharedPreferences.Edit();
+            prefEditor.PutInt(key, value);
+            prefEditor.Apply();
+        }
+
+        public void Add(string key, bool value)
+        {
+            var prefEditor = sharedPreferences.Edit();
+            prefEditor.PutBoolean(key, value);
+            prefEditor.Apply();
+        }
+
+        public string GetString(string key)
+        {
+            return sharedPreferences.GetString(key, "");
+        }
+
+        public int GetInt(string key)
+        {
+            return sharedPreferences.GetInt(key, 0);
+        }
+
+        public bool GetBoolean(string key)
+        {
+            return sharedPreferences.GetBoolean(key, false);
+        }
+
+        public byte[] GetBytes(string key)
+        {
+            var bstr = sharedPreferences.GetString(key, "");
+            // A missing key and an empty stored string both yield null rather than an empty array.
+            if (bstr != "")
+            {
+                return Base64.Decode(bstr, Base64Flags.Default);
+            }
+            return null;
+        }
+
+
+        public Dictionary<string, string> GetPair(string key)
+        {
+            var value = sharedPreferences.GetString(key, "");
+            Dictionary<string, string> pairs = new Dictionary<string, string>();
+            if (value != "")
+            {
+                // The trailing comma leaves an empty last segment; the regex then fails and its
+                // empty groups become an empty key and value.
+                var splittedValue = value.Split(',');
+                foreach (var pair in splittedValue)
+                {
+                    // \w excludes spaces and punctuation, so such values are cut at the first
+                    // non-word character.
+                    var p = Regex.Match(pair, @"(\w+):(\w*)");
+                    // Dictionary.Add throws on a repeated key, including a second unmatched
+                    // segment producing another empty key.
+                    pairs.Add(p.Groups?[1]?.ToString(), p.Groups?[2]?.ToString());
+                }
+                Log.Debug("TMSLogger", string.Join(",", pairs.Values));
+            }
+            return pairs;
+        }
+    }
+}
