@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 using System.Net.NetworkInformation;
 using System.Web;
-using System.Web.Services.Protocols;
 using System.Collections.Generic;
 using Android.Content;
 using Android.Runtime;

@@ -13,7 +13,6 @@ using Android.Graphics;
 using Android.Views;
 using System.Linq;
 using MWBarcodeScanner;
-using ScanditSDK;
 using ZXing;
 using ZXing.Mobile;
 using Android.Media;
@@ -21,14 +20,10 @@ using Android.Util;
 using System.Diagnostics;
 using Android.Net;
 using System.Timers;
-using Android.Accounts;
-using Evmetor.Android.Adapter;
 using Evmetor.Android.Model;
 using Evmetor.Android.Utility;
 using Evmetor.Android.androidServer;
-using AndroidSwipeLayout.Source.Widget;
 using SignaturePad;
-using Android.Telephony;
 
 namespace Evmetor.Android
 {

@@ -93,7 +93,7 @@ namespace Evmetor.Android
 			if (TMSConnector.importantEmails.ContainsKey (e)) {
 				editEmail.Text = TMSConnector.importantEmails [e];
 			} else if (TMSConnector.OtherEmails.ContainsKey (e)) {
-				editEmail.Text = TMSConnector.otherEmails [e];
+				editEmail.Text = TMSConnector.OtherEmails [e];
 			} 
 
 		}

@@ -15,7 +15,6 @@ using Evmetor.Android.Model;
 using Evmetor.Android.androidServer;
 using Evmetor.Android.Utility;
 
-using StickyListHeaders;
 
 using System.Text.RegularExpressions;
 

@@ -90,7 +90,7 @@ namespace Evmetor.Android
 
         }
 
-        public void OnRequestPermissionsResult(int requestCode,
+        public override void OnRequestPermissionsResult(int requestCode,
                                    string[] permissions,
                                    [GeneratedEnum] global::Android.Content.PM.Permission[] grantResults)
            

@@ -19,7 +19,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Evmetor.Android.androidServer;
 using Evmetor.Android.Utility;
-using Evmetor.Android.Adapter;
 
 namespace Evmetor.Android
 {

@@ -3,6 +3,14 @@ using System.Linq;
 namespace Evmetor.Android.Model
 {
     /// <summary>
+    /// Signature counters that LoadCache keeps per stage.
+    /// </summary>
+    public static class Signatures
+    {
+        public const int SignaturesNone = 0;
+    }
+
+    /// <summary>
     /// This cache will shared accross the activities that belongs to Pickup or DropOff context.
     /// This will allow us to cache signature before submission. Then if user makes changes to the signature
     /// it can be updated in memory. This way there will be no unnecessary trip to the remote server while 

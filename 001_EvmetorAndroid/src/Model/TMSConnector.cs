@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using System.Threading.Tasks;
 using Evmetor.Android.Utility;
@@ -395,6 +396,10 @@ namespace Evmetor.Android.Model
 		/// </summary>
 		public static async Task GetClaimsAsync(Context context)
 		{
+			// The claim steps in the order they are declared, none visited yet.
+			ClaimControllers = TypeHelper.FindAllDerivedTypes<BaseClaimViewController>()
+				.OrderBy(t => t.MetadataToken)
+				.Select(t => new CustomTuple<Type, bool>(t, false)).ToList();
 			await Task.Run(() =>
 				{
 					if (InspectionLocations == null || DamageAreas == null || DamageTypes == null || DamageSeverities == null)
