@@ -108,7 +108,7 @@ namespace Evmetor.Android
 				if (isSuccess)
 					Finish ();
 				else
-					UIHelper.ShowAlertDialog (this, "Error", "Unable to send image", "OK", null);
+					UIHelper.ShowAlertDialog (this, "Error", "Unable to send image", "OK");
 			});
 			return isSuccess;
 		}

@@ -17,7 +17,6 @@ using ZXing;
 using ZXing.Mobile;
 using Android.Media;
 using Android.Util;
-using System.Diagnostics;
 using Android.Net;
 using System.Timers;
 using Evmetor.Android.Model;

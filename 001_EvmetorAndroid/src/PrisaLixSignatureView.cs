@@ -117,13 +117,13 @@ namespace Evmetor.Android
         {
             if (signaturePad.IsBlank)
             {
-                UIHelper.ShowAlertDialog(this, "Blank Signature", "You need to provide a signature when you press SAVE...", "OK", null);
+                UIHelper.ShowAlertDialog(this, "Blank Signature", "You need to provide a signature when you press SAVE...", "OK");
                 return;
             }
             // Signatures with fewer than 1000 recorded points are rejected and the pad is cleared.
             if (signaturePad.Points.Length < 1000)
             {
-                UIHelper.ShowAlertDialog(this, "Invalid Signature", "The signature provided does not seem to be valid. Try again...", "OK", null);
+                UIHelper.ShowAlertDialog(this, "Invalid Signature", "The signature provided does not seem to be valid. Try again...", "OK");
                 signaturePad.Clear();
                 return;
             }

@@ -25,8 +25,6 @@ namespace Evmetor.Android
 			global::MWBarcodeScanner.Resource.Id.zoomButton = global::Evmetor.Android.Resource.Id.zoomButton;
 			global::MWBarcodeScanner.Resource.Layout.scanner = global::Evmetor.Android.Resource.Layout.scanner;
 			global::MWBarcodeScanner.Resource.String.library_name = global::Evmetor.Android.Resource.String.library_name;
-			global::SQLite.Resource.String.ApplicationName = global::Evmetor.Android.Resource.String.ApplicationName;
-			global::SQLite.Resource.String.Hello = global::Evmetor.Android.Resource.String.Hello;
 			global::ZXing.Mobile.Resource.Id.contentFrame = global::Evmetor.Android.Resource.Id.contentFrame;
 			global::ZXing.Mobile.Resource.Layout.zxingscanneractivitylayout = global::Evmetor.Android.Resource.Layout.zxingscanneractivitylayout;
 			global::ZXing.Mobile.Resource.Layout.zxingscannerfragmentlayout = global::Evmetor.Android.Resource.Layout.zxingscannerfragmentlayout;
@@ -378,6 +376,48 @@ namespace Evmetor.Android
 			
 			// aapt resource value: 0x7f02005c
 			public const int zoom = 2130837596;
+			
+			// aapt resource value: 0x7f02005d
+			public const int Chevron = 2130837597;
+			
+			// aapt resource value: 0x7f02005e
+			public const int Chevron2 = 2130837598;
+			
+			// aapt resource value: 0x7f02005f
+			public const int ic_launcher = 2130837599;
+			
+			// aapt resource value: 0x7f020060
+			public const int IconNoRound = 2130837600;
+			
+			// aapt resource value: 0x7f020061
+			public const int layout_bg = 2130837601;
+			
+			// aapt resource value: 0x7f020062
+			public const int layout_bg_listview = 2130837602;
+			
+			// aapt resource value: 0x7f020063
+			public const int loads_icon_30 = 2130837603;
+			
+			// aapt resource value: 0x7f020064
+			public const int shape_cell_even_state = 2130837604;
+			
+			// aapt resource value: 0x7f020065
+			public const int shape_cell_odd_state = 2130837605;
+			
+			// aapt resource value: 0x7f020066
+			public const int tableCell = 2130837606;
+			
+			// aapt resource value: 0x7f020067
+			public const int tableCellAlt = 2130837607;
+			
+			// aapt resource value: 0x7f020068
+			public const int TableHighlight = 2130837608;
+			
+			// aapt resource value: 0x7f020069
+			public const int TableHighlight2 = 2130837609;
+			
+			// aapt resource value: 0x7f02006a
+			public const int transparent = 2130837610;
 			
 			static Drawable()
 			{
@@ -860,6 +900,345 @@ namespace Evmetor.Android
 			// aapt resource value: 0x7f070053
 			public const int zoomButton = 2131165267;
 			
+			// aapt resource value: 0x7f07009c
+			public const int action_add_vin = 2131165340;
+			
+			// aapt resource value: 0x7f07009d
+			public const int action_clearSig = 2131165341;
+			
+			// aapt resource value: 0x7f07009e
+			public const int action_CompleteSTI = 2131165342;
+			
+			// aapt resource value: 0x7f07009f
+			public const int action_done = 2131165343;
+			
+			// aapt resource value: 0x7f0700a0
+			public const int action_edit_unit = 2131165344;
+			
+			// aapt resource value: 0x7f0700a1
+			public const int action_logout = 2131165345;
+			
+			// aapt resource value: 0x7f0700a2
+			public const int action_save = 2131165346;
+			
+			// aapt resource value: 0x7f0700a3
+			public const int action_sendeposmail = 2131165347;
+			
+			// aapt resource value: 0x7f0700a4
+			public const int action_sign_out = 2131165348;
+			
+			// aapt resource value: 0x7f0700a5
+			public const int addDamage = 2131165349;
+			
+			// aapt resource value: 0x7f0700a6
+			public const int AddDamageButton = 2131165350;
+			
+			// aapt resource value: 0x7f0700a7
+			public const int addDealer = 2131165351;
+			
+			// aapt resource value: 0x7f0700a8
+			public const int addDealerButton = 2131165352;
+			
+			// aapt resource value: 0x7f0700a9
+			public const int addOtherButton = 2131165353;
+			
+			// aapt resource value: 0x7f0700aa
+			public const int AllSealsSealScanButton = 2131165354;
+			
+			// aapt resource value: 0x7f0700ab
+			public const int archiveWebView = 2131165355;
+			
+			// aapt resource value: 0x7f0700ac
+			public const int BarItemSave = 2131165356;
+			
+			// aapt resource value: 0x7f0700ad
+			public const int bay = 2131165357;
+			
+			// aapt resource value: 0x7f0700ae
+			public const int bayLabel = 2131165358;
+			
+			// aapt resource value: 0x7f0700af
+			public const int buttonTakePicture = 2131165359;
+			
+			// aapt resource value: 0x7f0700b0
+			public const int cancel_btn = 2131165360;
+			
+			// aapt resource value: 0x7f0700b1
+			public const int cancelButton = 2131165361;
+			
+			// aapt resource value: 0x7f0700b2
+			public const int childClue = 2131165362;
+			
+			// aapt resource value: 0x7f0700b3
+			public const int childHolder = 2131165363;
+			
+			// aapt resource value: 0x7f0700b4
+			public const int childLabel = 2131165364;
+			
+			// aapt resource value: 0x7f0700b5
+			public const int claimTypeListView = 2131165365;
+			
+			// aapt resource value: 0x7f0700b6
+			public const int damageImage = 2131165366;
+			
+			// aapt resource value: 0x7f0700b7
+			public const int damageListView = 2131165367;
+			
+			// aapt resource value: 0x7f0700b8
+			public const int dealerEmailEditText = 2131165368;
+			
+			// aapt resource value: 0x7f0700b9
+			public const int DealerMailList = 2131165369;
+			
+			// aapt resource value: 0x7f0700ba
+			public const int dropOffClickableArea = 2131165370;
+			
+			// aapt resource value: 0x7f0700bb
+			public const int dropOffSigClickableArea = 2131165371;
+			
+			// aapt resource value: 0x7f0700bc
+			public const int DropOffTableList = 2131165372;
+			
+			// aapt resource value: 0x7f0700bd
+			public const int editDocumentEmail = 2131165373;
+			
+			// aapt resource value: 0x7f0700be
+			public const int EmailItemCheckBox = 2131165374;
+			
+			// aapt resource value: 0x7f0700bf
+			public const int EmailItemImage = 2131165375;
+			
+			// aapt resource value: 0x7f0700c0
+			public const int EmailItemText = 2131165376;
+			
+			// aapt resource value: 0x7f0700c1
+			public const int expandableItem = 2131165377;
+			
+			// aapt resource value: 0x7f0700c2
+			public const int expandableListItem = 2131165378;
+			
+			// aapt resource value: 0x7f0700c3
+			public const int expandableListView = 2131165379;
+			
+			// aapt resource value: 0x7f0700c4
+			public const int InspcLoc = 2131165380;
+			
+			// aapt resource value: 0x7f0700c5
+			public const int load_cell_holder = 2131165381;
+			
+			// aapt resource value: 0x7f0700c6
+			public const int load_list_empty_view = 2131165382;
+			
+			// aapt resource value: 0x7f0700c7
+			public const int load_list_view = 2131165383;
+			
+			// aapt resource value: 0x7f0700c8
+			public const int loadDetailsList = 2131165384;
+			
+			// aapt resource value: 0x7f0700c9
+			public const int loadID = 2131165385;
+			
+			// aapt resource value: 0x7f0700ca
+			public const int LoadListViewEmptyTextView = 2131165386;
+			
+			// aapt resource value: 0x7f0700cb
+			public const int LoadListViewSwipe = 2131165387;
+			
+			// aapt resource value: 0x7f0700cc
+			public const int LoadRowContent = 2131165388;
+			
+			// aapt resource value: 0x7f0700cd
+			public const int LoadRowContentImageView = 2131165389;
+			
+			// aapt resource value: 0x7f0700ce
+			public const int LoadRowLoadNumberTextView = 2131165390;
+			
+			// aapt resource value: 0x7f0700cf
+			public const int LoadRowPullDownBOL = 2131165391;
+			
+			// aapt resource value: 0x7f0700d0
+			public const int LoadRowPullDownManifest = 2131165392;
+			
+			// aapt resource value: 0x7f0700d1
+			public const int LoadRowPullDownOpen = 2131165393;
+			
+			// aapt resource value: 0x7f0700d2
+			public const int LoadRowVINCountTextView = 2131165394;
+			
+			// aapt resource value: 0x7f0700d3
+			public const int LoadSelectionList = 2131165395;
+			
+			// aapt resource value: 0x7f0700d4
+			public const int login = 2131165396;
+			
+			// aapt resource value: 0x7f0700d5
+			public const int logout = 2131165397;
+			
+			// aapt resource value: 0x7f0700d6
+			public const int logout_button = 2131165398;
+			
+			// aapt resource value: 0x7f0700d7
+			public const int LogoutButton = 2131165399;
+			
+			// aapt resource value: 0x7f0700d8
+			public const int make = 2131165400;
+			
+			// aapt resource value: 0x7f0700d9
+			public const int makeLabel = 2131165401;
+			
+			// aapt resource value: 0x7f0700da
+			public const int ManifestSignatureAgreementHTML = 2131165402;
+			
+			// aapt resource value: 0x7f0700db
+			public const int ManifestSignatureAgreementSwitch = 2131165403;
+			
+			// aapt resource value: 0x7f0700dc
+			public const int ManifestSignaturePlaceHolder = 2131165404;
+			
+			// aapt resource value: 0x7f0700dd
+			public const int ManifestSignatureTotalTextView = 2131165405;
+			
+			// aapt resource value: 0x7f0700de
+			public const int ManifestWebView = 2131165406;
+			
+			// aapt resource value: 0x7f0700df
+			public const int model = 2131165407;
+			
+			// aapt resource value: 0x7f0700e0
+			public const int modelLabel = 2131165408;
+			
+			// aapt resource value: 0x7f0700e1
+			public const int NextButton = 2131165409;
+			
+			// aapt resource value: 0x7f0700e2
+			public const int noteInPic = 2131165410;
+			
+			// aapt resource value: 0x7f0700e3
+			public const int notes = 2131165411;
+			
+			// aapt resource value: 0x7f0700e4
+			public const int OtherMailList = 2131165412;
+			
+			// aapt resource value: 0x7f0700e5
+			public const int password = 2131165413;
+			
+			// aapt resource value: 0x7f0700e6
+			public const int PickupTableList = 2131165414;
+			
+			// aapt resource value: 0x7f0700e7
+			public const int remember_me = 2131165415;
+			
+			// aapt resource value: 0x7f0700e8
+			public const int SaveSignature = 2131165416;
+			
+			// aapt resource value: 0x7f0700e9
+			public const int scan_btn = 2131165417;
+			
+			// aapt resource value: 0x7f0700ea
+			public const int SelectAll = 2131165418;
+			
+			// aapt resource value: 0x7f0700eb
+			public const int SelectAllButton = 2131165419;
+			
+			// aapt resource value: 0x7f0700ec
+			public const int selectedDropoffsNumberId = 2131165420;
+			
+			// aapt resource value: 0x7f0700ed
+			public const int selectedDropoffsSigNumberId = 2131165421;
+			
+			// aapt resource value: 0x7f0700ee
+			public const int selectedPickupsNumberId = 2131165422;
+			
+			// aapt resource value: 0x7f0700ef
+			public const int selectedPickupsSigNumberId = 2131165423;
+			
+			// aapt resource value: 0x7f0700f0
+			public const int sendEmail_button = 2131165424;
+			
+			// aapt resource value: 0x7f0700f1
+			public const int Sign = 2131165425;
+			
+			// aapt resource value: 0x7f0700f2
+			public const int SignatureLayout = 2131165426;
+			
+			// aapt resource value: 0x7f0700f3
+			public const int Signer = 2131165427;
+			
+			// aapt resource value: 0x7f0700f4
+			public const int stickyHeaderTitle = 2131165428;
+			
+			// aapt resource value: 0x7f0700f5
+			public const int stickylayout = 2131165429;
+			
+			// aapt resource value: 0x7f0700f6
+			public const int stickySubtitle = 2131165430;
+			
+			// aapt resource value: 0x7f0700f7
+			public const int subloadList = 2131165431;
+			
+			// aapt resource value: 0x7f0700f8
+			public const int submitButton = 2131165432;
+			
+			// aapt resource value: 0x7f0700f9
+			public const int submitVin = 2131165433;
+			
+			// aapt resource value: 0x7f0700fa
+			public const int subtitle = 2131165434;
+			
+			// aapt resource value: 0x7f0700fb
+			public const int swipe = 2131165435;
+			
+			// aapt resource value: 0x7f0700fc
+			public const int takeImageBtn = 2131165436;
+			
+			// aapt resource value: 0x7f0700fd
+			public const int textViewOne = 2131165437;
+			
+			// aapt resource value: 0x7f0700fe
+			public const int textViewValueOne = 2131165438;
+			
+			// aapt resource value: 0x7f0700ff
+			public const int titleOne = 2131165439;
+			
+			// aapt resource value: 0x7f070100
+			public const int try_again = 2131165440;
+			
+			// aapt resource value: 0x7f070101
+			public const int user_name = 2131165441;
+			
+			// aapt resource value: 0x7f070102
+			public const int view_vin_text = 2131165442;
+			
+			// aapt resource value: 0x7f070103
+			public const int viewDamage = 2131165443;
+			
+			// aapt resource value: 0x7f070104
+			public const int viewDetailButton = 2131165444;
+			
+			// aapt resource value: 0x7f070105
+			public const int vin = 2131165445;
+			
+			// aapt resource value: 0x7f070106
+			public const int vin_str = 2131165446;
+			
+			// aapt resource value: 0x7f070107
+			public const int vinInput = 2131165447;
+			
+			// aapt resource value: 0x7f070108
+			public const int vins_left = 2131165448;
+			
+			// aapt resource value: 0x7f070109
+			public const int weight = 2131165449;
+			
+			// aapt resource value: 0x7f07010a
+			public const int weightLabel = 2131165450;
+			
+			// aapt resource value: 0x7f07010b
+			public const int year = 2131165451;
+			
+			// aapt resource value: 0x7f07010c
+			public const int yearLabel = 2131165452;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1017,6 +1396,135 @@ namespace Evmetor.Android
 			// aapt resource value: 0x7f03002f
 			public const int zxingscannerfragmentlayout = 2130968623;
 			
+			// aapt resource value: 0x7f040030
+			public const int AddDealerEmailDialogView = 2130968624;
+			
+			// aapt resource value: 0x7f040031
+			public const int archiveLayout = 2130968625;
+			
+			// aapt resource value: 0x7f040032
+			public const int BarCodeScan = 2130968626;
+			
+			// aapt resource value: 0x7f040033
+			public const int CellText = 2130968627;
+			
+			// aapt resource value: 0x7f040034
+			public const int ClaimListWebView = 2130968628;
+			
+			// aapt resource value: 0x7f040035
+			public const int ClaimsListView = 2130968629;
+			
+			// aapt resource value: 0x7f040036
+			public const int ClaimTypeListView = 2130968630;
+			
+			// aapt resource value: 0x7f040037
+			public const int CrossPlatformSingleSelectionView = 2130968631;
+			
+			// aapt resource value: 0x7f040038
+			public const int DamageRow = 2130968632;
+			
+			// aapt resource value: 0x7f040039
+			public const int DropOffTable = 2130968633;
+			
+			// aapt resource value: 0x7f04003a
+			public const int Email = 2130968634;
+			
+			// aapt resource value: 0x7f04003b
+			public const int EmailListItem = 2130968635;
+			
+			// aapt resource value: 0x7f04003c
+			public const int EmailSelectList = 2130968636;
+			
+			// aapt resource value: 0x7f04003d
+			public const int expanded_menu_item_bottom = 2130968637;
+			
+			// aapt resource value: 0x7f04003e
+			public const int ListRow = 2130968638;
+			
+			// aapt resource value: 0x7f04003f
+			public const int ListRowDetail = 2130968639;
+			
+			// aapt resource value: 0x7f040040
+			public const int LoadCell = 2130968640;
+			
+			// aapt resource value: 0x7f040041
+			public const int LoadDetailsDialog = 2130968641;
+			
+			// aapt resource value: 0x7f040042
+			public const int LoadDetailsDialogItem = 2130968642;
+			
+			// aapt resource value: 0x7f040043
+			public const int LoadDetailsView = 2130968643;
+			
+			// aapt resource value: 0x7f040044
+			public const int LoadList = 2130968644;
+			
+			// aapt resource value: 0x7f040045
+			public const int LoadListRowSwipe = 2130968645;
+			
+			// aapt resource value: 0x7f040046
+			public const int LoginPage = 2130968646;
+			
+			// aapt resource value: 0x7f040047
+			public const int MainSignLayout = 2130968647;
+			
+			// aapt resource value: 0x7f040048
+			public const int ManifestSignatureView = 2130968648;
+			
+			// aapt resource value: 0x7f040049
+			public const int ManifestWebView = 2130968649;
+			
+			// aapt resource value: 0x7f04004a
+			public const int PickUpLoadSelection = 2130968650;
+			
+			// aapt resource value: 0x7f04004b
+			public const int PickUpTableLayout = 2130968651;
+			
+			// aapt resource value: 0x7f04004c
+			public const int SelectedLoadButtonRow = 2130968652;
+			
+			// aapt resource value: 0x7f04004d
+			public const int SimpleAlternateListRow = 2130968653;
+			
+			// aapt resource value: 0x7f04004e
+			public const int SimpleList = 2130968654;
+			
+			// aapt resource value: 0x7f04004f
+			public const int SimpleListItem = 2130968655;
+			
+			// aapt resource value: 0x7f040050
+			public const int StickyListItem = 2130968656;
+			
+			// aapt resource value: 0x7f040051
+			public const int subload_list_item = 2130968657;
+			
+			// aapt resource value: 0x7f040052
+			public const int subload_list_view = 2130968658;
+			
+			// aapt resource value: 0x7f040053
+			public const int SubmitClaimLayout = 2130968659;
+			
+			// aapt resource value: 0x7f040054
+			public const int SubmitPictures = 2130968660;
+			
+			// aapt resource value: 0x7f040055
+			public const int SubmitSignatures = 2130968661;
+			
+			// aapt resource value: 0x7f040056
+			public const int TryAgain = 2130968662;
+			
+			// aapt resource value: 0x7f040057
+			public const int VehicleSelectionRow = 2130968663;
+			
+			// aapt resource value: 0x7f040058
+			public const int ViewDamageWeb = 2130968664;
+			
+			// aapt resource value: 0x7f040059
+			public const int VINDetails = 2130968665;
+			
+			// aapt resource value: 0x7f04005a
+			public const int VINInput = 2130968666;
+			
 			static Layout()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1056,6 +1564,48 @@ namespace Evmetor.Android
 			
 			// aapt resource value: 0x7f0a0008
 			public const int VINDetailActionBar = 2131361800;
+			
+			// aapt resource value: 0x7f0a0009
+			public const int ClaimNotePictureMenu = 2131361801;
+			
+			// aapt resource value: 0x7f0a000a
+			public const int driver_settings_menu = 2131361802;
+			
+			// aapt resource value: 0x7f0a000b
+			public const int DriverListTopMenu = 2131361803;
+			
+			// aapt resource value: 0x7f0a000c
+			public const int homeMenu = 2131361804;
+			
+			// aapt resource value: 0x7f0a000d
+			public const int Load = 2131361805;
+			
+			// aapt resource value: 0x7f0a000e
+			public const int LogoutMenu = 2131361806;
+			
+			// aapt resource value: 0x7f0a000f
+			public const int main_activity = 2131361807;
+			
+			// aapt resource value: 0x7f0a0010
+			public const int ManifestSignaturePageTopMenu = 2131361808;
+			
+			// aapt resource value: 0x7f0a0011
+			public const int RootDriverMenu = 2131361809;
+			
+			// aapt resource value: 0x7f0a0012
+			public const int SaveLogoutTopMenu = 2131361810;
+			
+			// aapt resource value: 0x7f0a0013
+			public const int signature_menu = 2131361811;
+			
+			// aapt resource value: 0x7f0a0014
+			public const int signsubmenu = 2131361812;
+			
+			// aapt resource value: 0x7f0a0015
+			public const int TakePicture = 2131361813;
+			
+			// aapt resource value: 0x7f0a0016
+			public const int vin_detail_menu = 2131361814;
 			
 			static Menu()
 			{
@@ -1170,6 +1720,12 @@ namespace Evmetor.Android
 			
 			// aapt resource value: 0x7f080003
 			public const int version = 2131230723;
+			
+			// aapt resource value: 0x7f080009
+			public const int carrierID = 2131230729;
+			
+			// aapt resource value: 0x7f08000a
+			public const int WebServiceId = 2131230730;
 			
 			static String()
 			{

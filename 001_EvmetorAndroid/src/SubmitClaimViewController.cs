@@ -64,7 +64,7 @@ namespace Evmetor.Android
 					TMSConnector.SelectedDamageSeverity = string.Empty;
 					TMSConnector.SelectedDamageType = string.Empty;
 					TMSConnector.SelectedDamageArea = string.Empty;
-					UIHelper.ShowAlertDialog (this, "Error", "At least one of the properties is not set", "OK", null);
+					UIHelper.ShowAlertDialog (this, "Error", "At least one of the properties is not set", "OK");
 					return;
 				}
 				/*send the damage in async */

@@ -139,7 +139,7 @@ namespace Evmetor.Android
 								if (PackageManager.HasSystemFeature(PackageManager.FeatureCamera))
 									StartActivity(new Intent(this, typeof(MWBScanController)));
 								else
-									UIHelper.ShowAlertDialog(this, "No Camera", "Youre device does not have a camera.", "OK", null);
+									UIHelper.ShowAlertDialog(this, "No Camera", "Youre device does not have a camera.", "OK");
                             },//scan VIN
                             ()=>
                             {

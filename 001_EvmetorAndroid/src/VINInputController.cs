@@ -43,7 +43,7 @@ namespace Evmetor.Android
 				}
 				else
 				{
-					UIHelper.ShowAlertDialog (this, "VIN Format Error", "VIN number needs to be at least 17 characters", "OK", null);
+					UIHelper.ShowAlertDialog (this, "VIN Format Error", "VIN number needs to be at least 17 characters", "OK");
 				}
 			};
 		}

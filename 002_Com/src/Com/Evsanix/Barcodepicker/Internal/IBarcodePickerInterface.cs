@@ -8,6 +8,66 @@ using DraveLix.Android;
 namespace Com.Evsanix.Barcodepicker.Internal
 {
 
+	[Register ("com/evsanix/barcodepicker/internal/BarcodePickerInterface", "", "Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker")]
+	public partial interface IBarcodePickerInterface : IJavaObject
+	{
+		global::DraveLix.Android.ScanOverlay OverlayView {
+			[Register ("getOverlayView", "()Lcom/evsanix/barcodepicker/ScanOverlay;", "GetGetOverlayViewHandler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")] get;
+		}
+
+		[Register ("applyScanSettings", "(Lcom/evsanix/barcodepicker/ScanSettings;Ljava/lang/Runnable;)V", "GetApplyScanSettings_Lcom_evsanix_barcodepicker_ScanSettings_Ljava_lang_Runnable_Handler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		void ApplyScanSettings (global::DraveLix.Android.ScanSettings p0, global::Java.Lang.IRunnable p1);
+
+		[Register ("convertPointToPickerCoordinates", "(Landroid/graphics/Point;)Landroid/graphics/Point;", "GetConvertPointToPickerCoordinates_Landroid_graphics_Point_Handler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		global::Android.Graphics.Point ConvertPointToPickerCoordinates (global::Android.Graphics.Point p0);
+
+		[Register ("pauseScanning", "(Ljava/lang/Runnable;)V", "GetPauseScanning_Ljava_lang_Runnable_Handler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		void PauseScanning (global::Java.Lang.IRunnable p0);
+
+		[Register ("resumeScanning", "(Ljava/lang/Runnable;)V", "GetResumeScanning_Ljava_lang_Runnable_Handler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		void ResumeScanning (global::Java.Lang.IRunnable p0);
+
+		[Register ("setOnScanListener", "(Lcom/evsanix/barcodepicker/OnScanListener;)V", "GetSetOnScanListener_Lcom_evsanix_barcodepicker_OnScanListener_Handler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		void SetOnScanListener (global::DraveLix.Android.IOnScanListener p0);
+
+		[Register ("setPinchToZoomEnabled", "(Z)V", "GetSetPinchToZoomEnabled_ZHandler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		void SetPinchToZoomEnabled (bool p0);
+
+		[Register ("setProcessFrameListener", "(Lcom/evsanix/barcodepicker/ProcessFrameListener;)V", "GetSetProcessFrameListener_Lcom_evsanix_barcodepicker_ProcessFrameListener_Handler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		void SetProcessFrameListener (global::DraveLix.Android.IProcessFrameListener p0);
+
+		[Register ("setPropertyChangeListener", "(Lcom/evsanix/barcodepicker/PropertyChangeListener;)V", "GetSetPropertyChangeListener_Lcom_evsanix_barcodepicker_PropertyChangeListener_Handler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		void SetPropertyChangeListener (global::DraveLix.Android.IPropertyChangeListener p0);
+
+		[Register ("startScanning", "(ZLjava/lang/Runnable;)V", "GetStartScanning_ZLjava_lang_Runnable_Handler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		void StartScanning (bool p0, global::Java.Lang.IRunnable p1);
+
+		[Register ("stopScanning", "(Ljava/lang/Runnable;)V", "GetStopScanning_Ljava_lang_Runnable_Handler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		void StopScanning (global::Java.Lang.IRunnable p0);
+
+		[Register ("switchTorchOn", "(Z)V", "GetSwitchTorchOn_ZHandler:Com.Evsanix.Barcodepicker.Internal.IBarcodePickerInterfaceInvoker, DraveLix.Android")]
+		void SwitchTorchOn (bool p0);
+	}
+
+	[Register ("com/evsanix/barcodepicker/internal/ScanStateUpdateCallback", "", "Com.Evsanix.Barcodepicker.Internal.IScanStateUpdateCallbackInvoker")]
+	public partial interface IScanStateUpdateCallback : IJavaObject
+	{
+		[Register ("onError", "(Lcom/evsanix/recognition/ContextStatusException;)V", "GetOnError_Lcom_evsanix_recognition_ContextStatusException_Handler:Com.Evsanix.Barcodepicker.Internal.IScanStateUpdateCallbackInvoker, DraveLix.Android")]
+		void OnError (global::DraveLix.Android.Recognition.ContextStatusException p0);
+
+		[Register ("onFrameCompleted", "(Lcom/evsanix/barcodepicker/ScanSession;)V", "GetOnFrameCompleted_Lcom_evsanix_barcodepicker_ScanSession_Handler:Com.Evsanix.Barcodepicker.Internal.IScanStateUpdateCallbackInvoker, DraveLix.Android")]
+		void OnFrameCompleted (global::DraveLix.Android.IScanSession p0);
+
+		[Register ("onNoCameraAccess", "()V", "GetOnNoCameraAccessHandler:Com.Evsanix.Barcodepicker.Internal.IScanStateUpdateCallbackInvoker, DraveLix.Android")]
+		void OnNoCameraAccess ();
+
+		[Register ("onOrientationChange", "()V", "GetOnOrientationChangeHandler:Com.Evsanix.Barcodepicker.Internal.IScanStateUpdateCallbackInvoker, DraveLix.Android")]
+		void OnOrientationChange ();
+
+		[Register ("onScanStateChanged", "(I)V", "GetOnScanStateChanged_IHandler:Com.Evsanix.Barcodepicker.Internal.IScanStateUpdateCallbackInvoker, DraveLix.Android")]
+		void OnScanStateChanged (int p0);
+	}
+
 	[Register("com/evsanix/barcodepicker/internal/BarcodePickerInterface", DoNotGenerateAcw = true)]
 	internal partial class IBarcodePickerInterfaceInvoker : Java.Lang.Object, IBarcodePickerInterface
 	{
@@ -146,6 +206,16 @@ namespace Com.Evsanix.Barcodepicker.Internal
 			__this.ApplyScanSettings (p0, p1);
 		}
 #pragma warning restore 0169
+
+		public unsafe void ApplyScanSettings (global::DraveLix.Android.ScanSettings p0, global::Java.Lang.IRunnable p1)
+		{
+			if (id_applyScanSettings_Lcom_evsanix_barcodepicker_ScanSettings_Ljava_lang_Runnable_ == IntPtr.Zero)
+				id_applyScanSettings_Lcom_evsanix_barcodepicker_ScanSettings_Ljava_lang_Runnable_ = JNIEnv.GetMethodID (class_ref, "applyScanSettings", "(Lcom/evsanix/barcodepicker/ScanSettings;Ljava/lang/Runnable;)V");
+			JValue* __args = stackalloc JValue [2];
+			__args [0] = new JValue (p0);
+			__args [1] = new JValue (p1);
+			JNIEnv.CallVoidMethod (Handle, id_applyScanSettings_Lcom_evsanix_barcodepicker_ScanSettings_Ljava_lang_Runnable_, __args);
+		}
 	
 		
 		static Delegate cb_convertPointToPickerCoordinates_Landroid_graphics_Point_;
@@ -170,6 +240,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 		}
 #pragma warning restore 0169
 
+		public unsafe global::Android.Graphics.Point ConvertPointToPickerCoordinates (global::Android.Graphics.Point p0)
+		{
+			if (id_convertPointToPickerCoordinates_Landroid_graphics_Point_ == IntPtr.Zero)
+				id_convertPointToPickerCoordinates_Landroid_graphics_Point_ = JNIEnv.GetMethodID (class_ref, "convertPointToPickerCoordinates", "(Landroid/graphics/Point;)Landroid/graphics/Point;");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			return global::Java.Lang.Object.GetObject<global::Android.Graphics.Point> (JNIEnv.CallObjectMethod (Handle, id_convertPointToPickerCoordinates_Landroid_graphics_Point_, __args), JniHandleOwnership.TransferLocalRef);
+		}
+
 		
 		static Delegate cb_pauseScanning_Ljava_lang_Runnable_;
 #pragma warning disable 0169
@@ -187,6 +266,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 			__this.PauseScanning (p0);
 		}
 #pragma warning restore 0169
+
+		public unsafe void PauseScanning (global::Java.Lang.IRunnable p0)
+		{
+			if (id_pauseScanning_Ljava_lang_Runnable_ == IntPtr.Zero)
+				id_pauseScanning_Ljava_lang_Runnable_ = JNIEnv.GetMethodID (class_ref, "pauseScanning", "(Ljava/lang/Runnable;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_pauseScanning_Ljava_lang_Runnable_, __args);
+		}
 
 		
 		static Delegate cb_resumeScanning_Ljava_lang_Runnable_;
@@ -206,6 +294,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 		}
 #pragma warning restore 0169
 
+		public unsafe void ResumeScanning (global::Java.Lang.IRunnable p0)
+		{
+			if (id_resumeScanning_Ljava_lang_Runnable_ == IntPtr.Zero)
+				id_resumeScanning_Ljava_lang_Runnable_ = JNIEnv.GetMethodID (class_ref, "resumeScanning", "(Ljava/lang/Runnable;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_resumeScanning_Ljava_lang_Runnable_, __args);
+		}
+
 		
 		static Delegate cb_setOnScanListener_Lcom_evsanix_barcodepicker_OnScanListener_;
 #pragma warning disable 0169
@@ -223,6 +320,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 			__this.SetOnScanListener (p0);
 		}
 #pragma warning restore 0169
+
+		public unsafe void SetOnScanListener (global::DraveLix.Android.IOnScanListener p0)
+		{
+			if (id_setOnScanListener_Lcom_evsanix_barcodepicker_OnScanListener_ == IntPtr.Zero)
+				id_setOnScanListener_Lcom_evsanix_barcodepicker_OnScanListener_ = JNIEnv.GetMethodID (class_ref, "setOnScanListener", "(Lcom/evsanix/barcodepicker/OnScanListener;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_setOnScanListener_Lcom_evsanix_barcodepicker_OnScanListener_, __args);
+		}
 
 
 
@@ -246,6 +352,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 			__this.SetPinchToZoomEnabled (p0);
 		}
 #pragma warning restore 0169
+
+		public unsafe void SetPinchToZoomEnabled (bool p0)
+		{
+			if (id_setPinchToZoomEnabled_Z == IntPtr.Zero)
+				id_setPinchToZoomEnabled_Z = JNIEnv.GetMethodID (class_ref, "setPinchToZoomEnabled", "(Z)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_setPinchToZoomEnabled_Z, __args);
+		}
 		
 		
 		static Delegate cb_setProcessFrameListener_Lcom_evsanix_barcodepicker_ProcessFrameListener_;
@@ -265,6 +380,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 		}
 #pragma warning restore 0169
 
+		public unsafe void SetProcessFrameListener (global::DraveLix.Android.IProcessFrameListener p0)
+		{
+			if (id_setProcessFrameListener_Lcom_evsanix_barcodepicker_ProcessFrameListener_ == IntPtr.Zero)
+				id_setProcessFrameListener_Lcom_evsanix_barcodepicker_ProcessFrameListener_ = JNIEnv.GetMethodID (class_ref, "setProcessFrameListener", "(Lcom/evsanix/barcodepicker/ProcessFrameListener;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_setProcessFrameListener_Lcom_evsanix_barcodepicker_ProcessFrameListener_, __args);
+		}
+
 		
 		static Delegate cb_setPropertyChangeListener_Lcom_evsanix_barcodepicker_PropertyChangeListener_;
 #pragma warning disable 0169
@@ -282,6 +406,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 			__this.SetPropertyChangeListener (p0);
 		}
 #pragma warning restore 0169
+
+		public unsafe void SetPropertyChangeListener (global::DraveLix.Android.IPropertyChangeListener p0)
+		{
+			if (id_setPropertyChangeListener_Lcom_evsanix_barcodepicker_PropertyChangeListener_ == IntPtr.Zero)
+				id_setPropertyChangeListener_Lcom_evsanix_barcodepicker_PropertyChangeListener_ = JNIEnv.GetMethodID (class_ref, "setPropertyChangeListener", "(Lcom/evsanix/barcodepicker/PropertyChangeListener;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_setPropertyChangeListener_Lcom_evsanix_barcodepicker_PropertyChangeListener_, __args);
+		}
 		
 		static Delegate cb_startScanning_ZLjava_lang_Runnable_;
 #pragma warning disable 0169
@@ -303,6 +436,16 @@ namespace Com.Evsanix.Barcodepicker.Internal
 			__this.StartScanning (p0, p1);
 		}
 #pragma warning restore 0169
+
+		public unsafe void StartScanning (bool p0, global::Java.Lang.IRunnable p1)
+		{
+			if (id_startScanning_ZLjava_lang_Runnable_ == IntPtr.Zero)
+				id_startScanning_ZLjava_lang_Runnable_ = JNIEnv.GetMethodID (class_ref, "startScanning", "(ZLjava/lang/Runnable;)V");
+			JValue* __args = stackalloc JValue [2];
+			__args [0] = new JValue (p0);
+			__args [1] = new JValue (p1);
+			JNIEnv.CallVoidMethod (Handle, id_startScanning_ZLjava_lang_Runnable_, __args);
+		}
 		
 		static Delegate cb_stopScanning_Ljava_lang_Runnable_;
 #pragma warning disable 0169
@@ -320,6 +463,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 			__this.StopScanning (p0);
 		}
 #pragma warning restore 0169
+
+		public unsafe void StopScanning (global::Java.Lang.IRunnable p0)
+		{
+			if (id_stopScanning_Ljava_lang_Runnable_ == IntPtr.Zero)
+				id_stopScanning_Ljava_lang_Runnable_ = JNIEnv.GetMethodID (class_ref, "stopScanning", "(Ljava/lang/Runnable;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_stopScanning_Ljava_lang_Runnable_, __args);
+		}
 		
 		static Delegate cb_switchTorchOn_Z;
 #pragma warning disable 0169
@@ -339,6 +491,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 			__this.SwitchTorchOn (p0);
 		}
 #pragma warning restore 0169
+
+		public unsafe void SwitchTorchOn (bool p0)
+		{
+			if (id_switchTorchOn_Z == IntPtr.Zero)
+				id_switchTorchOn_Z = JNIEnv.GetMethodID (class_ref, "switchTorchOn", "(Z)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_switchTorchOn_Z, __args);
+		}
 
 		/// <summary>
 		/// These IDs are per-instance fields, not statics, because each is resolved against this
@@ -436,6 +597,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 		}
 #pragma warning restore 0169
 
+		public unsafe void OnError (global::DraveLix.Android.Recognition.ContextStatusException p0)
+		{
+			if (id_onError_Lcom_evsanix_recognition_ContextStatusException_ == IntPtr.Zero)
+				id_onError_Lcom_evsanix_recognition_ContextStatusException_ = JNIEnv.GetMethodID (class_ref, "onError", "(Lcom/evsanix/recognition/ContextStatusException;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_onError_Lcom_evsanix_recognition_ContextStatusException_, __args);
+		}
+
 		IntPtr id_onError_Lcom_evsanix_recognition_ContextStatusException_;
 		
 		static Delegate cb_onFrameCompleted_Lcom_evsanix_barcodepicker_ScanSession_;
@@ -458,6 +628,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 			__this.OnFrameCompleted (p0);
 		}
 #pragma warning restore 0169
+
+		public unsafe void OnFrameCompleted (global::DraveLix.Android.IScanSession p0)
+		{
+			if (id_onFrameCompleted_Lcom_evsanix_barcodepicker_ScanSession_ == IntPtr.Zero)
+				id_onFrameCompleted_Lcom_evsanix_barcodepicker_ScanSession_ = JNIEnv.GetMethodID (class_ref, "onFrameCompleted", "(Lcom/evsanix/barcodepicker/ScanSession;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_onFrameCompleted_Lcom_evsanix_barcodepicker_ScanSession_, __args);
+		}
 
 		IntPtr id_onFrameCompleted_Lcom_evsanix_barcodepicker_ScanSession_;
 		
@@ -541,6 +720,15 @@ namespace Com.Evsanix.Barcodepicker.Internal
 			__this.OnScanStateChanged (p0);
 		}
 #pragma warning restore 0169
+
+		public unsafe void OnScanStateChanged (int p0)
+		{
+			if (id_onScanStateChanged_I == IntPtr.Zero)
+				id_onScanStateChanged_I = JNIEnv.GetMethodID (class_ref, "onScanStateChanged", "(I)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			JNIEnv.CallVoidMethod (Handle, id_onScanStateChanged_I, __args);
+		}
 
 		IntPtr id_onScanStateChanged_I;
 	}
