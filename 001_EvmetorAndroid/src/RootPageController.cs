@@ -62,9 +62,9 @@ namespace Evmetor.Android
                     passwordText.Text = TMSConnector.CurrentDriver.Password;
                     remeberMeSwtich.Checked = TMSConnector.CurrentDriver.shouldSavePassword;
                 }
-                // A stored token triggers sign-on without a button press, using the credentials
-                // already on CurrentDriver.
-                if (!string.IsNullOrEmpty(TMSConnector.CurrentDriver.Token))
+                // A stored token triggers sign-on without a button press while remember me is on,
+                // using the credentials already on CurrentDriver; logout clears the flag.
+                if (TMSConnector.CurrentDriver.shouldSavePassword && !string.IsNullOrEmpty(TMSConnector.CurrentDriver.Token))
                 {
                     SignOn();
                 }
