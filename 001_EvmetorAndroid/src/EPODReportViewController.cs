@@ -15,7 +15,6 @@ using System.Linq;
 using MWBarcodeScanner;
 using ZXing;
 using ZXing.Mobile;
-using Android.Media;
 using Android.Util;
 using Android.Net;
 using System.Timers;

@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Locations;
 using Android.Util;
-using Android.Media;
 
 namespace Evmetor.Android
 {

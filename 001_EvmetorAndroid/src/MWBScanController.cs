@@ -13,8 +13,6 @@ using Evmetor.Android.Utility;
 using Android.Graphics;
 using Drawing = System.Drawing;
 using Android.Graphics.Drawables;
-using Android.Media;
-using Android.Hardware;
 using Android.Util;
 using Android.Support.V4.App;
 using Android.Support.V4.Content;

@@ -13,7 +13,6 @@ using Android.Graphics;
 using Android.Content.Res;
 using com.refractored.components.stickylistheaders;
 using Evmetor.Android.Model;
-using Java.Util;
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

@@ -243,9 +243,3 @@ namespace Java.IO
 	}
 }
 
-// Namespaces the app's files import without naming a type in them.
-namespace Android.Hardware { static class Imported { } }
-namespace Android.Media { static class Imported { } }
-namespace Android.Telephony { static class Imported { } }
-namespace Android.Accounts { static class Imported { } }
-namespace Java.Util { static class Imported { } }
