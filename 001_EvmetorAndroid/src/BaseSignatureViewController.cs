@@ -226,6 +226,7 @@ namespace Evmetor.Android
             else if (!hasDriverSignature)
             {
                 ((ViewGroup)TabWidget).GetChildAt(0).Enabled = false;
+                ((ViewGroup)TabWidget).GetChildAt(1).Enabled = true;
                 ((ViewGroup)TabWidget).GetChildAt(2).Enabled = false;
                 // Moves the user to the driver tab once the customer tab is locked.
                 TabHost.CurrentTab = 1;

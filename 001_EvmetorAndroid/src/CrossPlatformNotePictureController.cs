@@ -42,6 +42,9 @@ namespace Evmetor.Android
 			damageImage = FindViewById<ImageView> (Resource.Id.damageImage);
 			button = FindViewById<Button> (Resource.Id.buttonTakePicture);
 			button.Click += Button_Click;
+
+			// Pictures from an earlier visit are dropped so only this screen's picture is sent.
+			TMSConnector.Pictures?.Clear ();
 		}
 		void Button_Click (object sender, EventArgs e)
 		{
@@ -53,7 +56,7 @@ namespace Evmetor.Android
 					// Throws if the camera UI cannot be created; the catch turns that into a toast
 					// instead of a crash.
 					var intent = picker.GetTakePhotoUI (new StoreCameraMediaOptions {
-						Name = string.Format ("{0}.jpg", new System.Guid ().ToString ()),
+						Name = string.Format ("{0}.jpg", System.Guid.NewGuid ().ToString ()),
 						Directory = "EPODDamagePicture"
 					});
 					// Request code 1 is not checked in OnActivityResult, which treats any
@@ -148,6 +151,8 @@ namespace Evmetor.Android
 				SharedPreferenceHelper helper = new SharedPreferenceHelper (this);
 				TMSConnector.SelectedLoad = TMSConnector.DriverLoads [helper.GetInt ("SelectedLoadPosition")];
 				TMSConnector.setSelectedLoad ();
+				// The saved position counts in the list as the load screen shows it, sorted by status.
+				TMSConnector.SelectedLoad.VehiclesOnLoad = TMSConnector.SelectedLoad.VehiclesOnLoad?.OrderBy (V => V.Status).ToList ();
 				TMSConnector.SelectedVehicle = TMSConnector.SelectedLoad.VehiclesOnLoad [helper.GetInt ("SelectedVehiclePosition")];
 			}
 		}

@@ -56,9 +56,7 @@ namespace Evmetor.Android
                                         .SetPositiveButton("OK",
                                                             (senderAlert, args) => ActivityCompat.RequestPermissions(this, permissions, 123))
                                         .Show();
-                    // Returning here leaves the cancel and scan buttons unwired until the activity
-                    // is created again.
-                    return;
+                    // No return here: the cancel and scan buttons below are wired on this path too.
                 }
                 else
                 {

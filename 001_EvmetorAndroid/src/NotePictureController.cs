@@ -163,6 +163,8 @@ namespace Evmetor.Android
                 SharedPreferenceHelper sharedPreferenceHelper = new SharedPreferenceHelper(this);
                 TMSConnector.SelectedLoad = TMSConnector.DriverLoads[sharedPreferenceHelper.GetInt("SelectedLoadPosition")];
                 TMSConnector.setSelectedLoad();
+                // The saved position counts in the list as the load screen shows it, sorted by status.
+                TMSConnector.SelectedLoad.VehiclesOnLoad = TMSConnector.SelectedLoad.VehiclesOnLoad?.OrderBy(V => V.Status).ToList();
                 TMSConnector.SelectedVehicle = TMSConnector.SelectedLoad.VehiclesOnLoad[sharedPreferenceHelper.GetInt("SelectedVehiclePosition")];
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -73,6 +74,8 @@ namespace Evmetor.Android
 				SharedPreferenceHelper helper = new SharedPreferenceHelper (this);
 				TMSConnector.SelectedLoad = TMSConnector.DriverLoads [helper.GetInt ("SelectedLoadPosition")];
 				TMSConnector.setSelectedLoad ();
+				// The saved position counts in the list as the load screen shows it, sorted by status.
+				TMSConnector.SelectedLoad.VehiclesOnLoad = TMSConnector.SelectedLoad.VehiclesOnLoad?.OrderBy (V => V.Status).ToList ();
 				TMSConnector.SelectedVehicle = TMSConnector.SelectedLoad.VehiclesOnLoad [helper.GetInt ("SelectedVehiclePosition")];
 			}
 		}

@@ -1,3 +1,4 @@
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -76,6 +77,8 @@ namespace Evmetor.Android
             // setSelectedLoad must run before reading VehiclesOnLoad, since the saved vehicle
             // position refers to that load.
             TMSConnector.setSelectedLoad();
+            // The saved position counts in the list as the load screen shows it, sorted by status.
+            TMSConnector.SelectedLoad.VehiclesOnLoad = TMSConnector.SelectedLoad.VehiclesOnLoad?.OrderBy(V => V.Status).ToList();
             TMSConnector.SelectedVehicle = TMSConnector.SelectedLoad.VehiclesOnLoad[SPHelper.GetInt("SelectedVehiclePosition")];
             }
         }

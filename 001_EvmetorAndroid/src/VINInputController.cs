@@ -1,3 +1,4 @@
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -69,6 +70,8 @@ namespace Evmetor.Android
 				TMSConnector.SelectedLoad = TMSConnector.DriverLoads[SPHelper.GetInt("SelectedLoadPosition")];
 				//on startup we only show 1 load now so we need to find the subload and select it
 				TMSConnector.setSelectedLoad ();
+				// The saved position counts in the list as the load screen shows it, sorted by status.
+				TMSConnector.SelectedLoad.VehiclesOnLoad = TMSConnector.SelectedLoad.VehiclesOnLoad?.OrderBy (V => V.Status).ToList ();
 				TMSConnector.SelectedVehicle = TMSConnector.SelectedLoad.VehiclesOnLoad[SPHelper.GetInt("SelectedVehiclePosition")];
 			}
 		}

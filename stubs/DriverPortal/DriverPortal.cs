@@ -70,6 +70,19 @@ namespace Evmetor.Android.androidServer
 		// Runs f on the stored state for the token's driver, under the store's lock, and saves.
 		static T Call<T>(AuthorizeRequest request, Func<PortalState, DriverRec, T> f)
 		{
+			global::Android.Device.ServiceCall(1);
+			try
+			{
+				return Serve(request, f);
+			}
+			finally
+			{
+				global::Android.Device.ServiceCall(-1);
+			}
+		}
+
+		static T Serve<T>(AuthorizeRequest request, Func<PortalState, DriverRec, T> f)
+		{
 			lock (PortalStore.Gate)
 			{
 				var s = PortalStore.Load();

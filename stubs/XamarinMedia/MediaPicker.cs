@@ -38,7 +38,8 @@ namespace Xamarin.Media
 
 		public string Path { get; }
 
-		public Stream GetStream () => File.OpenRead (Path);
+		/// <summary>The photo's bytes; the file may be written again while a stream is open (Android locks no files).</summary>
+		public Stream GetStream () => new FileStream (Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
 	}
 
 	public static class MediaPickerExtensions

@@ -46,7 +46,7 @@ namespace Android
 
 		static readonly BlockingCollection<Action> queue = new BlockingCollection<Action> ();
 		static Thread ui;
-		static int operations, busy, progress;
+		static int operations, busy, progress, calls;
 		static readonly Stopwatch clock = Stopwatch.StartNew ();
 		static long lastWork;
 
@@ -71,6 +71,9 @@ namespace Android
 		}
 
 		internal static void ProgressShown (int delta) => Interlocked.Add (ref progress, delta);
+
+		/// <summary>A call to the web service starts (1) or ends (-1): the app is busy while one is under way, whatever thread makes it.</summary>
+		internal static void ServiceCall (int delta) { Interlocked.Add (ref calls, delta); lastWork = clock.ElapsedMilliseconds; }
 
 		static void Start ()
 		{
@@ -137,12 +140,12 @@ namespace Android
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Throw (error);
 		}
 
-		/// <summary>Waits until the queue is empty, no async void method runs, no progress dialog shows and nothing happened for a short while.</summary>
+		/// <summary>Waits until the queue is empty, no async void method runs, no progress dialog shows, no web service call is under way and nothing happened for a short while.</summary>
 		internal static bool WaitIdle ()
 		{
 			var end = clock.ElapsedMilliseconds + (long) IdleTimeout.TotalMilliseconds;
 			while (clock.ElapsedMilliseconds < end) {
-				if (busy == 0 && operations <= 0 && progress <= 0 && clock.ElapsedMilliseconds - lastWork > 60)
+				if (busy == 0 && operations <= 0 && progress <= 0 && calls <= 0 && clock.ElapsedMilliseconds - lastWork > 60)
 					return true;
 				Thread.Sleep (10);
 			}
