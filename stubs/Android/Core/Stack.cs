@@ -96,11 +96,5 @@ namespace Android
 			}
 			service.OnStartCommand (intent, 0, services.Count);
 		}
-
-		internal static void StopService (Type type)
-		{
-			if (services.Remove (type, out var service))
-				service.OnDestroy ();
-		}
 	}
 }

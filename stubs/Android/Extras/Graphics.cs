@@ -17,13 +17,8 @@ namespace Android.Graphics
 		public Color (int argb) { this.argb = (uint) argb; }
 		public Color (int r, int g, int b, int a = 255) { argb = (uint) (a << 24 | r << 16 | g << 8 | b); }
 
-		public byte A => (byte) (argb >> 24);
-		public byte R => (byte) (argb >> 16);
-		public byte G => (byte) (argb >> 8);
-		public byte B => (byte) argb;
 		public int ToArgb () => (int) argb;
 		public static implicit operator int (Color c) => (int) c.argb;
-		internal SKColor ToSK () => new SKColor (argb);
 		public override string ToString () => "#" + argb.ToString ("x8");
 
 		public static Color Black => new Color (0, 0, 0);
@@ -188,10 +183,5 @@ namespace Android.Graphics
 namespace Android.Graphics.Drawables
 {
 	/// <summary>Something drawable; Resources.GetDrawable makes one from a file in Resources/drawable.</summary>
-	public class Drawable : Java.Lang.Object
-	{
-		internal string Name;
-
-		public static Drawable CreateFromStream (System.IO.Stream stream, string srcName) => new Drawable { Name = srcName };
-	}
+	public class Drawable : Java.Lang.Object { }
 }

@@ -165,7 +165,6 @@ namespace Android.Widget
 		}
 
 		public string CurrentTabTag => current >= 0 ? specs [current].Tag : null;
-		public View CurrentView => current >= 0 ? specs [current].Activity?.Content : null;
 		internal Activity CurrentActivity => current >= 0 ? specs [current].Activity : null;
 
 		/// <summary>The tab's activity: kept while its intent names the same class without ClearTop, else made anew from the intent.</summary>
