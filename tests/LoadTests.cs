@@ -11,9 +11,6 @@ namespace Evmetor.Android.Tests
 	{
 		const string Viewer = "WebView 'https://docs.google.com/gview?embedded=true&url=";
 
-		/// <summary>Each "activity ..." block printed by `screen`, in order.</summary>
-		static string [] Screens (string output) => output.Split ("activity ").Skip (1).ToArray ();
-
 		static JsonNode Load (Phone phone, int id) => phone.Portal ["Loads"].AsArray ().Single (l => (int) l ["Id"] == id);
 
 		/// <summary>The document the viewer URL on screen points at, which must be one the server wrote.</summary>
@@ -27,7 +24,7 @@ namespace Evmetor.Android.Tests
 		[Fact]
 		public void LoadListRowsDetailsButtonsAndMenu ()
 		{
-			var s = Screens (new Phone ().Run (Phone.SignOn + "screen\nswipe swipe 0\nclick LoadRowPullDownOpen\nscreen\ndialog positive\n"
+			var s = PickUpDropOffTests.Screens (new Phone ().Run (Phone.SignOn + "screen\nswipe swipe 0\nclick LoadRowPullDownOpen\nscreen\ndialog positive\n"
 				+ "click LoadRowPullDownBOL\nscreen\nback\nswipe swipe 1\nclick LoadRowPullDownManifest\nscreen\nback\n"
 				+ "item LoadListViewSwipe 0\nscreen\nback\nitem LoadListViewSwipe 1\nscreen\nback\n"
 				+ "menu AllSealsSealScanButton\nscreen\nback\nmenu home\nscreen\n"));
@@ -48,7 +45,7 @@ namespace Evmetor.Android.Tests
 		[Fact]
 		public void LoadListControllerRowsAndRouting ()
 		{
-			var s = Screens (new Phone ().Run (Phone.SignOn + "start LoadListController\nscreen\nitem load_list_view 1\nscreen\nback\nitem load_list_view 0\nscreen\n"));
+			var s = PickUpDropOffTests.Screens (new Phone ().Run (Phone.SignOn + "start LoadListController\nscreen\nitem load_list_view 1\nscreen\nback\nitem load_list_view 0\nscreen\n"));
 			Assert.StartsWith ("LoadListController 'Loads'", s [0]);
 			Assert.Matches ("'Load: 7001'\n.*'8 VINs'(.|\n)*'Load: 7002'\n.*'View manifest now'", s [0]);
 			Assert.StartsWith ("ManifestViewController", s [1]);
@@ -59,7 +56,7 @@ namespace Evmetor.Android.Tests
 		[Fact]
 		public void ManifestShowsTheDocumentAndSignOnlyWhileUnsigned ()
 		{
-			var s = Screens (new Phone ().Run (Phone.SignOn + "item LoadListViewSwipe 1\nscreen\nback\nswipe swipe 0\nclick LoadRowPullDownManifest\nscreen\n"));
+			var s = PickUpDropOffTests.Screens (new Phone ().Run (Phone.SignOn + "item LoadListViewSwipe 1\nscreen\nback\nswipe swipe 0\nclick LoadRowPullDownManifest\nscreen\n"));
 			Assert.StartsWith ("ManifestViewController 'Contract and Manifest'", s [0]);
 			Assert.Equal ("manifest-7002.pdf", Document (s [0]));
 			Assert.Contains ("menu Sign 'Sign'\n", s [0]);
@@ -74,7 +71,7 @@ namespace Evmetor.Android.Tests
 			string output = phone.Run (Phone.SignOn + "item LoadListViewSwipe 1\nmenu Sign\nscreen\nmenu BarItemSave\nscreen\ndialog positive\n"
 				+ "click ManifestSignatureAgreementSwitch\nsign 10\nmenu BarItemSave\nscreen\ndialog positive\n"
 				+ "sign 1200\nmenu BarItemSave\nscreen\ndialog positive\nscreen\n");
-			var s = Screens (output);
+			var s = PickUpDropOffTests.Screens (output);
 			Assert.StartsWith ("ManifrstSignatureViewController", s [0]);
 			Assert.Contains ("'I accept this load as listed on the manifest", s [0]);
 			Assert.Contains ("2,450.00'", s [0]);
@@ -112,7 +109,7 @@ namespace Evmetor.Android.Tests
 			Directory.CreateDirectory (phone.Data);
 			File.WriteAllText (Path.Combine (phone.Data, "portal-state.json"), seed.ToJsonString ());
 
-			var s = Screens (phone.Run (Phone.SignOn + "item LoadListViewSwipe 1\nitem expandableListView 0\nscreen\nclick viewDetailButton\nscreen\nback\n"
+			var s = PickUpDropOffTests.Screens (phone.Run (Phone.SignOn + "item LoadListViewSwipe 1\nitem expandableListView 0\nscreen\nclick viewDetailButton\nscreen\nback\n"
 				+ "click pickUpSigClickableArea\nclick dropOffClickableArea\nscreen\nclick pickUpClickableArea\nscreen\nback\nmenu action_sign_out\nscreen\n"));
 			Assert.StartsWith ("SelectedLoadViewController 'VINs For Load #CR-7002'", s [0]);
 			Assert.Matches ("selectedPickupsNumberId TextView '2'(.|\n)*selectedPickupsSigNumberId TextView '0'(.|\n)*selectedDropoffsNumberId TextView '0'(.|\n)*selectedDropoffsSigNumberId TextView '0'", s [0]);
@@ -130,7 +127,7 @@ namespace Evmetor.Android.Tests
 		public void LogoutFromEachMenuClearsRememberMe ()
 		{
 			const string again = "click remember_me\nclick login\n";
-			var s = Screens (new Phone ().Run (Phone.SignOn.Replace ("click login", "click remember_me\nclick login")
+			var s = PickUpDropOffTests.Screens (new Phone ().Run (Phone.SignOn.Replace ("click login", "click remember_me\nclick login")
 				+ "menu LogoutButton\nscreen\n" + again
 				+ "item LoadListViewSwipe 0\nmenu action_sign_out\nscreen\n" + again
 				+ "item LoadListViewSwipe 1\nmenu LogoutButton\nscreen\n" + again
