@@ -66,6 +66,8 @@ namespace Evmetor.Android.Tests
 			public void Run () => Runs++;
 		}
 
+		class FrameListener : Java.Lang.Object, IProcessFrameListener, IPropertyChangeListener { }
+
 		class Callback : Java.Lang.Object, IScanStateUpdateCallback
 		{
 			public readonly List<string> Calls = new List<string> ();
@@ -98,10 +100,35 @@ namespace Evmetor.Android.Tests
 				Assert.Equal ("I5YJ3E1EA7KF317000", listener.Scanned);
 				pickerInterface.StopScanning (started);
 				Assert.Equal (2, started.Runs);
+
+				// new settings, then a pause and a resume: the picker reads the camera again with them
+				var none = ScanSettings.Create ();
+				pickerInterface.ApplyScanSettings (none, started);
+				Assert.Same (none, picker.Settings);
+				pickerInterface.ApplyScanSettings (settings, started);
+				listener.Done.Reset ();
+				pickerInterface.PauseScanning (started);
+				pickerInterface.ResumeScanning (started);
+				Assert.Equal (6, started.Runs);
+				Assert.True (listener.Done.Wait (10000));
 			} finally {
 				global::Android.Device.CameraImage = null;
 				picker.StopScanning ();
 			}
+			var java = JNIEnv.Of (picker);
+			var frameListener = new FrameListener ();
+			pickerInterface.SwitchTorchOn (true);
+			pickerInterface.SetPinchToZoomEnabled (false);
+			pickerInterface.SetProcessFrameListener (frameListener);
+			pickerInterface.SetPropertyChangeListener (frameListener);
+			Assert.Equal ((true, false), ((bool) java.Fields ["torchOn"], (bool) java.Fields ["pinchToZoomEnabled"]));
+			Assert.Same (JNIEnv.Of (frameListener), java.Fields ["processFrameListener"]);
+			Assert.Same (JNIEnv.Of (frameListener), java.Fields ["propertyChangeListener"]);
+			Assert.NotNull (pickerInterface.OverlayView);
+			Assert.Same (pickerInterface.OverlayView, pickerInterface.OverlayView);
+			var point = pickerInterface.ConvertPointToPickerCoordinates (new Point (12, 34));
+			Assert.Equal ((12, 34), (point.X, point.Y));
+
 			// Only a Java object of the interface's class can be wrapped.
 			Assert.Throws<InvalidCastException> (() => new IBarcodePickerInterfaceInvoker (JNIEnv.ToLocalJniHandle (new ScanAreaSettings ()), JniHandleOwnership.TransferLocalRef));
 

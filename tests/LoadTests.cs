@@ -74,7 +74,7 @@ namespace Evmetor.Android.Tests
 			var s = PickUpDropOffTests.Screens (output);
 			Assert.StartsWith ("ManifrstSignatureViewController", s [0]);
 			Assert.Contains ("'I accept this load as listed on the manifest", s [0]);
-			Assert.Contains ("2,450.00'", s [0]);
+			Assert.Contains ("$2,450.00'", s [0]);
 			Assert.Contains ("dialog 'Agreement Must Be Checked'", s [1]);
 			Assert.Contains ("dialog 'Invalid Signature'", s [2]);
 			Assert.Contains ("dialog 'Signature Saved'", s [3]);
@@ -127,7 +127,8 @@ namespace Evmetor.Android.Tests
 		public void LogoutFromEachMenuClearsRememberMe ()
 		{
 			const string again = "click remember_me\nclick login\n";
-			var s = PickUpDropOffTests.Screens (new Phone ().Run (Phone.SignOn.Replace ("click login", "click remember_me\nclick login")
+			var phone = new Phone ();
+			var s = PickUpDropOffTests.Screens (phone.Run (Phone.SignOn.Replace ("click login", "click remember_me\nclick login")
 				+ "menu LogoutButton\nscreen\n" + again
 				+ "item LoadListViewSwipe 0\nmenu action_sign_out\nscreen\n" + again
 				+ "item LoadListViewSwipe 1\nmenu LogoutButton\nscreen\n" + again
@@ -138,6 +139,11 @@ namespace Evmetor.Android.Tests
 				Assert.Contains ("user_name EditText 'jsmith'", screen);
 				Assert.Contains ("remember_me Switch 'Remember me'\n", screen);
 			}
+			// the logout is stored: the next launch stays on the sign-on page until remember me signs on again
+			string next = phone.Run ("screen\n" + again);
+			Assert.Contains ("activity RootPageController", next);
+			Assert.DoesNotContain ("activity LoadListSwipeController", next);
+			Assert.Contains ("activity LoadListSwipeController", phone.Run ("screen\n"));
 		}
 	}
 }

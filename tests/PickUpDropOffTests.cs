@@ -21,7 +21,9 @@ namespace Evmetor.Android.Tests
 		{
 			var phone = new Phone ();
 			var s = Screens (phone.Run (Load + "location 39.27 -76.58\nclick pickUpClickableArea\nscreen\nitem LoadSelectionList 1\nscreen\n"
-				+ "click toggleButton1 0\nclick Pickup\nscreen\n"));
+				+ "click SelectAll\nclick SelectAll\nclick toggleButton1 0\nclick Pickup\nscreen\n"
+				// the origin's other vehicle alone, switched off by hand after select all
+				+ "click pickUpClickableArea\nitem LoadSelectionList 1\nclick SelectAll\nclick toggleButton1 0\nclick Pickup\n"));
 			Assert.Contains ("'Baltimore Port Terminal'", s [0]);
 			Assert.Contains ("'Philadelphia Rail Yard'", s [0]);
 			Assert.Contains ("label TextView 'From Baltimore Port Terminal To Harbor Honda'", s [1]);
@@ -39,7 +41,8 @@ namespace Evmetor.Android.Tests
 		public void DropOffSetsAllVehiclesOfTheDestinationToD ()
 		{
 			var phone = new Phone ();
-			var s = Screens (phone.Run (Load + "click dropOffClickableArea\nscreen\nitem subloadList 1\nscreen\nclick SelectAllButton\nclick NextButton\nscreen\n"));
+			var s = Screens (phone.Run (Load + "click dropOffClickableArea\nscreen\nitem subloadList 1\nscreen\nclick SelectAllButton\nclick SelectAllButton\nclick NextButton\n"
+				+ "click dropOffClickableArea\nitem subloadList 1\nclick SelectAllButton\nclick NextButton\nscreen\n"));
 			Assert.Contains ("'Harbor Honda'", s [0]);
 			Assert.Contains ("'Valley Toyota'", s [0]);
 			Assert.Contains ("label TextView 'From Philadelphia Rail Yard To Harbor Honda'", s [1]);
@@ -109,8 +112,11 @@ namespace Evmetor.Android.Tests
 		public void LocationFixesAreSentWhileOnline ()
 		{
 			var phone = new Phone ();
-			phone.Run (Phone.SignOn + "location 39.27 -76.58\nnetwork off\nlocation 39.60 -76.20\n");
-			var fix = phone.Portal ["DriverLocations"].AsArray ().Single ();
+			// a second sign-on page after logout still sends each fix once
+			phone.Run (Phone.SignOn + "location 39.20 -76.50\nmenu LogoutButton\n" + Phone.SignOn + "location 39.27 -76.58\nnetwork off\nlocation 39.60 -76.20\n");
+			var fixes = phone.Portal ["DriverLocations"].AsArray ();
+			Assert.Equal (2, fixes.Count);
+			var fix = fixes [1];
 			Assert.Equal ("DRIVING", (string) fix ["Type"]);
 			Assert.Equal (-76.58m, (decimal) fix ["Longitude"]);
 			// Load 7002's manifest still needs signing, so only 7001 is in progress.

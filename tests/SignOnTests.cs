@@ -61,11 +61,17 @@ namespace Evmetor.Android.Tests
 			Assert.Contains ("activity LoadListSwipeController 'Loads'", screen);
 			Assert.Contains ("'Load: 7002'", screen);
 
+			// offline the service can't be reached: No Internet, and no load list over it
+			screen = phone.Run ("network off\nstart RootPageController\nscreen\n");
+			Assert.Contains ("activity NoInternetController", screen);
+			Assert.DoesNotContain ("LoadListSwipeController", screen);
+
 			var state = phone.Portal;
 			state ["Tokens"] = new System.Text.Json.Nodes.JsonObject ();
 			File.WriteAllText (Path.Combine (phone.Data, "portal-state.json"), state.ToJsonString ());
 			screen = phone.Run ("screen\n");
 			Assert.Contains ("activity RootPageController", screen);
+			Assert.Contains ("dialog 'Sign On Error'", screen);
 			Assert.DoesNotContain ("LoadListSwipeController", screen);
 		}
 
@@ -132,9 +138,10 @@ namespace Evmetor.Android.Tests
 			Assert.True (new CrownWebService (context).signOn ());
 			Assert.Equal (token, TMSConnector.CurrentDriver.Token);
 
-			// a stored token the server did not issue is refused (the fault reaches the caller)
+			// a stored token the server did not issue is refused and cleared
 			TMSConnector.CurrentDriver = new Driver { Token = "not-issued", UserName = "jsmith", Password = "haul2024" };
-			Assert.ThrowsAny<Exception> (() => new CrownWebService (context).signOn ());
+			Assert.False (new CrownWebService (context).signOn ());
+			Assert.Equal ("", TMSConnector.CurrentDriver.Token);
 		}
 
 		[Fact]

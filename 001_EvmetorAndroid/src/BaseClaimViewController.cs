@@ -80,7 +80,7 @@ namespace Evmetor.Android
             {
                 case Resource.Id.logout:
                     // Logout clears the saved-password flag before going back to the root page.
-                    TMSConnector.CurrentDriver.shouldSavePassword = false;
+                    TMSConnector.LogoutDriver();
                     var intent = new Intent(ApplicationContext, typeof(RootPageController));
                     // ClearTop drops the activities above RootPageController from the back stack.
                     intent.AddFlags(ActivityFlags.ClearTop);

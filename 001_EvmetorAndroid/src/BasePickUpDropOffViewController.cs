@@ -91,7 +91,7 @@ namespace Evmetor.Android
             switch (id)
             {
                 case (Resource.Id.logout):
-                    TMSConnector.CurrentDriver.shouldSavePassword = false;
+                    TMSConnector.LogoutDriver();
                     var intent = new Intent(ApplicationContext, typeof(RootPageController));
                     intent.AddFlags(ActivityFlags.ClearTop);
 

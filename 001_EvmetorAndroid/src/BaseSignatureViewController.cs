@@ -351,7 +351,7 @@ namespace Evmetor.Android
                     return true;
                 case Resource.Id.logout:
                     // reset password
-                    TMSConnector.CurrentDriver.shouldSavePassword = false;
+                    TMSConnector.LogoutDriver();
 
                     var intent = new Intent(ApplicationContext, typeof(RootPageController));
                     intent.AddFlags(ActivityFlags.ClearTop);

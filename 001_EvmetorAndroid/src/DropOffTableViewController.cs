@@ -34,13 +34,13 @@ namespace Evmetor.Android
 			PickupTableList.Adapter = ListAdapter;
 
             SelectAll = FindViewById<ToggleButton>(Resource.Id.SelectAllButton);
-			// Toggling select-all marks every vehicle for the chosen destination as ready, even
-			// when the toggle is switched off.
+			// Toggling select-all marks every vehicle for the chosen destination as ready or not,
+			// following the toggle.
 			SelectAll.Click += delegate {
 				ListAdapter.EnableAllItems(SelectAll.Checked);
 				foreach(Vehicle v in TMSConnector.SelectedLoadDropoff){
 					if(v.Destination == TMSConnector.SelectedDestination){
-						v.IsReadyForStatusChange = true;
+						v.IsReadyForStatusChange = SelectAll.Checked;
 					}
 				} 
 
@@ -105,7 +105,7 @@ namespace Evmetor.Android
 			int itemId = item.ItemId;
 			switch (itemId) {
 			case Resource.Id.logout:
-				TMSConnector.CurrentDriver.shouldSavePassword = false;
+				TMSConnector.LogoutDriver();
 				Intent k = new Intent (this, typeof(RootPageController));
 				k.AddFlags (ActivityFlags.ClearTop);
 				StartActivity (k);

@@ -109,7 +109,7 @@ namespace Evmetor.Android
 			int itemId = item.ItemId;
 			switch (itemId) {
 			case Resource.Id.logout:
-				TMSConnector.CurrentDriver.shouldSavePassword = false;
+				TMSConnector.LogoutDriver();
 				Intent k = new Intent (ApplicationContext, typeof(RootPageController));
 				k.AddFlags (ActivityFlags.ClearTop);
 				StartActivity (k);

@@ -195,7 +195,7 @@ namespace Evmetor.Android
                 case Resource.Id.logout_button:
 
                     // The saved password is turned off before going back to the root screen.
-                    TMSConnector.CurrentDriver.shouldSavePassword = false;
+                    TMSConnector.LogoutDriver();
                     Intent logoutIntent = new Intent(ApplicationContext, typeof(RootPageController));
                     logoutIntent.AddFlags(ActivityFlags.ClearTop);
                     StartActivity(logoutIntent);

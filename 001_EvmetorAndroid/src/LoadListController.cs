@@ -155,7 +155,7 @@ namespace Evmetor.Android
 
 				case Resource.Id.LogoutButton:
 					// Logout button, the code after handles the logic for resetting everything, just have to navigate back
-					TMSConnector.CurrentDriver.shouldSavePassword = false;
+					TMSConnector.LogoutDriver();
 
 					// Create a new intent to run after the switch statement (kind of like a segue in iOS)
 					var cntxt = base.ApplicationContext;

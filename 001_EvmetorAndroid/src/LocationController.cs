@@ -36,6 +36,8 @@ namespace Evmetor.Android
 		{
 			Log.Debug("TMSLogger", "Location Manager Service");
 
+			if (locMgr != null)
+				locMgr.RemoveUpdate ();
 			locMgr = new Evmetor.Android.Utility.SystemLocationManager (ApplicationContext);
 			locMgr.RequestLocationUpdate ();
 

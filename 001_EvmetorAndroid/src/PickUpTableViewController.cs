@@ -39,13 +39,13 @@ namespace Evmetor.Android
 			PickupTableList.Adapter = ListAdapter;
 			/* Initialize and connect SelectAll button */
 			SelectAll = FindViewById<ToggleButton> (Resource.Id.SelectAll);
-			// Select all marks every vehicle of the selected origin ready, but unchecking does not
-			// clear the flag.
+			// Select all marks every vehicle of the selected origin ready, and unchecking clears
+			// the flag.
 			SelectAll.Click += (object sender, EventArgs e) => {
 				ListAdapter.EnableAllItems (SelectAll.Checked);
 				foreach (Vehicle vehicle in TMSConnector.SelectedLoadPickup) {
 					if (vehicle.Origin == TMSConnector.SelectedOrigin) {						
-						vehicle.IsReadyForStatusChange = true;						
+						vehicle.IsReadyForStatusChange = SelectAll.Checked;						
 					}
 				}
 			};
@@ -89,7 +89,7 @@ namespace Evmetor.Android
 			case (Resource.Id.action_logout):
 				// Clearing the saved-password flag before returning to the root page keeps the
 				// login from being restored.
-				TMSConnector.CurrentDriver.shouldSavePassword = false;
+				TMSConnector.LogoutDriver();
 				Intent intent2 = new Intent(ApplicationContext, typeof(RootPageController));
 				// ClearTop removes activities above the root page so Back does not return into the
 				// signed-in screens.

@@ -328,9 +328,9 @@ namespace Evmetor.Android
 			switch (id)
 			{
 				case Resource.Id.action_sign_out:
-					// Clearing shouldSavePassword on sign-out only changes the in-memory driver;
-					// the login page is brought back to the top with ClearTop.
-					TMSConnector.CurrentDriver.shouldSavePassword = false;
+					// Sign-out clears shouldSavePassword and saves the driver record; the login page
+					// is brought back to the top with ClearTop.
+					TMSConnector.LogoutDriver();
 					Intent HomeIntent = new Intent(this.ApplicationContext, typeof(RootPageController));
 					HomeIntent.AddFlags(ActivityFlags.ClearTop);
 					StartActivity(HomeIntent);

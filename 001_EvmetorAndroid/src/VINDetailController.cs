@@ -172,7 +172,7 @@ namespace Evmetor.Android
                     }
                 case (Resource.Id.action_logout):
                     {
-                        TMSConnector.CurrentDriver.shouldSavePassword = false;
+                        TMSConnector.LogoutDriver();
 
                         var intent = new Intent (ApplicationContext, typeof(RootPageController));
                         // ClearTop drops the activities above the root page so Back cannot return

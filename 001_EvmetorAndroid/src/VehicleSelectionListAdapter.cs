@@ -71,6 +71,7 @@ namespace Evmetor.Android
 						toggle.Enabled = false;
 					}
 					toggle.Click += (sender, e) => {
+                        vehicle.IsReadyForStatusChange = toggle.Checked;
                         if (toggle.Checked)
                         {
                             selected.Add(vehicle.VIN);

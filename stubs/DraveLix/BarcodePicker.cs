@@ -16,13 +16,14 @@ namespace DraveLix.Android
 	public class BarcodePicker : global::Android.Views.View
 	{
 		static readonly Dictionary<int, BarcodeFormat> formats = new Dictionary<int, BarcodeFormat> { { Barcode.SymbologyCode39, BarcodeFormat.CODE_39 } };
-		readonly ScanSettings settings;
+		/// <summary>Set at construction and by applyScanSettings (stubs/JavaSide).</summary>
+		internal ScanSettings Settings;
 		IOnScanListener listener;
 		Timer camera;
 		string seenImage;
 		Dialog cover;
 
-		public BarcodePicker (Context context, ScanSettings settings) : base (context) { this.settings = settings; }
+		public BarcodePicker (Context context, ScanSettings settings) : base (context) { Settings = settings; }
 
 		public void SetOnScanListener (IOnScanListener listener) => this.listener = listener;
 
@@ -50,7 +51,7 @@ namespace DraveLix.Android
 		{
 			if (camera == null || Covered ())
 				return;
-			var enabled = settings.Enabled.Where (formats.ContainsKey).Select (s => formats [s]).ToList ();
+			var enabled = Settings.Enabled.Where (formats.ContainsKey).Select (s => formats [s]).ToList ();
 			var code = enabled.Count > 0 ? ZXing.Mobile.CameraDecoder.Decode (enabled) : null;
 			if (code != null && listener != null) {
 				listener.DidScan (new ScanSession { NewlyRecognizedCodes = new List<Barcode> { new Barcode { Data = code.Text } } });

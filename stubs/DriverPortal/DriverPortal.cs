@@ -1,10 +1,12 @@
 // Stands in for Evmetor.Android.androidServer, the app's SOAP client of the DriverPortal web
 // service, and for the service itself: it runs in process on the records of PortalStore. Calls
-// with a token it did not issue throw, as the service's faults would.
+// with a token it did not issue throw, as the service's faults would (VerifyToken answers false), and
+// every call throws a WebException while the device has no connection.
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Net;
 
 namespace Evmetor.Android.androidServer
 {
@@ -73,12 +75,20 @@ namespace Evmetor.Android.androidServer
 			global::Android.Device.ServiceCall(1);
 			try
 			{
+				Reach();
 				return Serve(request, f);
 			}
 			finally
 			{
 				global::Android.Device.ServiceCall(-1);
 			}
+		}
+
+		// A device without a connection cannot reach the service.
+		static void Reach()
+		{
+			if (!global::Android.Device.NetworkConnected)
+				throw new WebException("The remote name could not be resolved.", WebExceptionStatus.NameResolutionFailure);
 		}
 
 		static T Serve<T>(AuthorizeRequest request, Func<PortalState, DriverRec, T> f)
@@ -107,6 +117,7 @@ namespace Evmetor.Android.androidServer
 
 		public LoginResponse Login(LoginRequest request)
 		{
+			Reach();
 			lock (PortalStore.Gate)
 			{
 				var s = PortalStore.Load();
@@ -120,7 +131,18 @@ namespace Evmetor.Android.androidServer
 			}
 		}
 
-		public bool VerifyToken(AuthorizeRequest request) => Call(request, (s, d) => true);
+		// A token the service did not issue, or no longer knows, is refused.
+		public bool VerifyToken(AuthorizeRequest request)
+		{
+			try
+			{
+				return Call(request, (s, d) => true);
+			}
+			catch (UnauthorizedAccessException)
+			{
+				return false;
+			}
+		}
 
 		static DataTable Table(DataSet set, string name, params (string Name, Type Type)[] columns)
 		{

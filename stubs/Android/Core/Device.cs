@@ -140,12 +140,20 @@ namespace Android
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Throw (error);
 		}
 
-		/// <summary>Waits until the queue is empty, no async void method runs, no progress dialog shows, no web service call is under way and nothing happened for a short while.</summary>
+		/// <summary>Background work the app handed to the thread pool (its SQLite calls, say) that has not ended.</summary>
+		static int PoolWork ()
+		{
+			ThreadPool.GetMaxThreads (out var max, out _);
+			ThreadPool.GetAvailableThreads (out var available, out _);
+			return max - available + (int) ThreadPool.PendingWorkItemCount;
+		}
+
+		/// <summary>Waits until the queue is empty, no async void method runs, no progress dialog shows, no web service call or other background work is under way and nothing happened for a short while.</summary>
 		internal static bool WaitIdle ()
 		{
 			var end = clock.ElapsedMilliseconds + (long) IdleTimeout.TotalMilliseconds;
 			while (clock.ElapsedMilliseconds < end) {
-				if (busy == 0 && operations <= 0 && progress <= 0 && calls <= 0 && clock.ElapsedMilliseconds - lastWork > 60)
+				if (busy == 0 && operations <= 0 && progress <= 0 && calls <= 0 && PoolWork () == 0 && clock.ElapsedMilliseconds - lastWork > 60)
 					return true;
 				Thread.Sleep (10);
 			}
@@ -157,6 +165,8 @@ namespace Android
 		public static void Launch (Assembly app)
 		{
 			AppAssembly = app;
+			// a phone always has a locale: this one's is US English
+			System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = new System.Globalization.CultureInfo ("en-US");
 			// the app's data folder (the Personal folder, $HOME/Documents on .NET), made at install as on Android
 			Directory.CreateDirectory (Environment.GetFolderPath (Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
 			Invoke (() => {
