@@ -128,7 +128,7 @@ namespace Evmetor.Android.Tests
 		{
 			const string again = "click remember_me\nclick login\n";
 			var phone = new Phone ();
-			var s = PickUpDropOffTests.Screens (phone.Run (Phone.SignOn.Replace ("click login", "click remember_me\nclick login")
+			var s = PickUpDropOffTests.Screens (phone.Run (Phone.SignOnRemembered
 				+ "menu LogoutButton\nscreen\n" + again
 				+ "item LoadListViewSwipe 0\nmenu action_sign_out\nscreen\n" + again
 				+ "item LoadListViewSwipe 1\nmenu LogoutButton\nscreen\n" + again

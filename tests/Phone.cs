@@ -14,6 +14,7 @@ namespace Evmetor.Android.Tests
 	public sealed class Phone
 	{
 		public const string SignOn = "type user_name jsmith\ntype password haul2024\nclick login\n";
+		public const string SignOnRemembered = "type user_name jsmith\ntype password haul2024\nclick remember_me\nclick login\n";
 
 		public readonly string Home = Path.Combine (Path.GetTempPath (), "evmetor-" + Guid.NewGuid ().ToString ("N"));
 

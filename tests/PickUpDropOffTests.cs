@@ -12,8 +12,6 @@ namespace Evmetor.Android.Tests
 		/// <summary>The screens printed by `screen`, in order.</summary>
 		internal static string [] Screens (string output) => ("\n" + output).Split ("\nactivity ").Skip (1).ToArray ();
 
-		static JsonNode Vehicle (Phone phone, int id) => phone.Portal ["Vehicles"].AsArray ().First (v => (int) v ["Id"] == id);
-
 		static JsonNode LastEpod (Phone phone) => phone.Portal ["EPODs"].AsArray ().Last ();
 
 		[Fact]
@@ -30,8 +28,8 @@ namespace Evmetor.Android.Tests
 			Assert.Contains ("label TextView 'From Baltimore Port Terminal To Valley Toyota'", s [1]);
 			Assert.StartsWith ("SelectedLoadViewController", s [2]);
 			Assert.Contains ("selectedPickupsNumberId TextView '2'", s [2]);
-			Assert.Equal ("U", (string) Vehicle (phone, 90011) ["Status"]);
-			Assert.Equal ("B", (string) Vehicle (phone, 90012) ["Status"]);
+			Assert.Equal ("U", (string) VinTests.Vehicle (phone, 90011) ["Status"]);
+			Assert.Equal ("B", (string) VinTests.Vehicle (phone, 90012) ["Status"]);
 			var fix = phone.Portal ["DriverLocations"].AsArray ().Last ();
 			Assert.Equal ("PICKUP", (string) fix ["Type"]);
 			Assert.Equal (39.27m, (decimal) fix ["Latitude"]);
@@ -48,8 +46,8 @@ namespace Evmetor.Android.Tests
 			Assert.Contains ("label TextView 'From Philadelphia Rail Yard To Harbor Honda'", s [1]);
 			Assert.Contains ("selectedDropoffsNumberId TextView '1'", s [2]);
 			Assert.Contains ("selectedDropoffsSigNumberId TextView '4'", s [2]);
-			Assert.Equal ("D", (string) Vehicle (phone, 90016) ["Status"]);
-			Assert.Equal ("U", (string) Vehicle (phone, 90015) ["Status"]);
+			Assert.Equal ("D", (string) VinTests.Vehicle (phone, 90016) ["Status"]);
+			Assert.Equal ("U", (string) VinTests.Vehicle (phone, 90015) ["Status"]);
 		}
 
 		[Fact]
@@ -76,7 +74,7 @@ namespace Evmetor.Android.Tests
 			Assert.Contains ("dialog 'Success'", s [5]);
 			Assert.StartsWith ("EmailSelectlistController", s [6]);
 			Assert.Contains ("'shipping@baltport.example'", s [6]);
-			Assert.True ((bool) Vehicle (phone, 90014) ["HasPickupSignature"]);
+			Assert.True ((bool) VinTests.Vehicle (phone, 90014) ["HasPickupSignature"]);
 			var epod = LastEpod (phone);
 			Assert.Equal ("Pickup", (string) epod ["WorkFlow"]);
 			Assert.Equal ("Bob Customer", (string) epod ["OtherSignee"]);
@@ -100,7 +98,7 @@ namespace Evmetor.Android.Tests
 			Assert.Contains ("I, the driver, delivered the following vehicles with the damage noted:\\n?????????????????\\n", s [2]);
 			Assert.StartsWith ("EmailSelectlistController", s [3]);
 			Assert.Contains ("'receiving@valleytoyota.example'", s [3]);
-			Assert.True ((bool) Vehicle (phone, 90017) ["HasDropoffSignature"]);
+			Assert.True ((bool) VinTests.Vehicle (phone, 90017) ["HasDropoffSignature"]);
 			var epod = LastEpod (phone);
 			Assert.Equal ("Dropoff", (string) epod ["WorkFlow"]);
 			Assert.Equal ("DLR-200", (string) epod ["DestinationCode"]);

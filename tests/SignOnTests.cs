@@ -10,8 +10,6 @@ namespace Evmetor.Android.Tests
 {
 	public class SignOnTests
 	{
-		const string Remembered = "type user_name jsmith\ntype password haul2024\nclick remember_me\nclick login\n";
-
 		[Fact]
 		public void EmptyFieldsAreRefusedAndCleared ()
 		{
@@ -36,7 +34,7 @@ namespace Evmetor.Android.Tests
 		public void RightPasswordSavesTheTokenOpensTheLoadsAndRemembersTheFields ()
 		{
 			var phone = new Phone ();
-			string screen = phone.Run (Remembered + "screen\n");
+			string screen = phone.Run (Phone.SignOnRemembered + "screen\n");
 			Assert.Contains ("activity LoadListSwipeController 'Loads'", screen);
 			Assert.Contains ("'Load: 7001'", screen);
 			string token = phone.Portal ["Tokens"].AsObject ().Single ().Key;
@@ -56,7 +54,7 @@ namespace Evmetor.Android.Tests
 		public void StoredTokenSignsOnByItselfUnlessTheServerRefusesIt ()
 		{
 			var phone = new Phone ();
-			phone.Run (Remembered);
+			phone.Run (Phone.SignOnRemembered);
 			string screen = phone.Run ("screen\n");
 			Assert.Contains ("activity LoadListSwipeController 'Loads'", screen);
 			Assert.Contains ("'Load: 7002'", screen);

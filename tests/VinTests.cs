@@ -121,7 +121,7 @@ namespace Evmetor.Android.Tests
 		{
 			var phone = new Phone ();
 			// Row 4 of load 7001's list is 1N4AL3AP8JC231234 (90018); the fifth vehicle the server sends is another.
-			phone.Run (Phone.SignOn.Replace ("click login", "click remember_me\nclick login") + "item LoadListViewSwipe 0\nitem expandableListView 4\nclick viewDetailButton\n");
+			phone.Run (Phone.SignOnRemembered + "item LoadListViewSwipe 0\nitem expandableListView 4\nclick viewDetailButton\n");
 			Assert.Contains ("vin TextView '1N4AL3AP8JC231234'", phone.Run ("start VINDetailController\nscreen\n"));
 			phone.Run ("start VINInputController\ntype vinInput 1N4AL3AP8JC239999\nclick submitVin\n");
 			Assert.Equal ("1N4AL3AP8JC239999", (string) Vehicle (phone, 90018) ["Vin"]);
