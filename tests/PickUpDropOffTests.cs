@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
@@ -12,6 +13,14 @@ namespace Evmetor.Android.Tests
 		/// <summary>The screens printed by `screen`, in order.</summary>
 		internal static string [] Screens (string output) => ("\n" + output).Split ("\nactivity ").Skip (1).ToArray ();
 
+		/// <summary>Marks a vehicle removed ("not transporting") on the service.</summary>
+		static void Remove (Phone phone, int id)
+		{
+			var state = phone.Portal;
+			state ["Vehicles"].AsArray ().First (v => (int) v ["Id"] == id) ["MobileRemovalFlag"] = 1;
+			File.WriteAllText (Path.Combine (phone.Data, "portal-state.json"), state.ToJsonString ());
+		}
+
 		static JsonNode LastEpod (Phone phone) => phone.Portal ["EPODs"].AsArray ().Last ();
 
 		[Fact]
@@ -19,6 +28,8 @@ namespace Evmetor.Android.Tests
 		{
 			var phone = new Phone ();
 			var s = Screens (phone.Run (Load + "location 39.27 -76.58\nclick pickUpClickableArea\nscreen\nitem LoadSelectionList 1\nscreen\n"
+				// a switch turned on before select all on and off sends nothing
+				+ "click toggleButton1 0\nclick SelectAll\nclick SelectAll\nclick Pickup\nclick pickUpClickableArea\nitem LoadSelectionList 1\n"
 				+ "click SelectAll\nclick SelectAll\nclick toggleButton1 0\nclick Pickup\nscreen\n"
 				// the origin's other vehicle alone, switched off by hand after select all
 				+ "click pickUpClickableArea\nitem LoadSelectionList 1\nclick SelectAll\nclick toggleButton1 0\nclick Pickup\n"));
@@ -33,13 +44,19 @@ namespace Evmetor.Android.Tests
 			var fix = phone.Portal ["DriverLocations"].AsArray ().Last ();
 			Assert.Equal ("PICKUP", (string) fix ["Type"]);
 			Assert.Equal (39.27m, (decimal) fix ["Latitude"]);
+
+			// select all leaves a removed vehicle's locked switch, and the vehicle, alone
+			Remove (phone, 90012);
+			string screen = phone.Run (Load + "click pickUpClickableArea\nitem LoadSelectionList 1\nscreen\nclick SelectAll\nclick Pickup\n");
+			Assert.Contains ("'2T1BURHE0JC043821'\n      childClue TextView 'Toyota'\n      toggleButton1 Switch '' [disabled]", screen);
+			Assert.Equal ("B", (string) VinTests.Vehicle (phone, 90012) ["Status"]);
 		}
 
 		[Fact]
 		public void DropOffSetsAllVehiclesOfTheDestinationToD ()
 		{
 			var phone = new Phone ();
-			var s = Screens (phone.Run (Load + "click dropOffClickableArea\nscreen\nitem subloadList 1\nscreen\nclick SelectAllButton\nclick SelectAllButton\nclick NextButton\n"
+			var s = Screens (phone.Run (Load + "click dropOffClickableArea\nscreen\nitem subloadList 1\nscreen\nclick toggleButton1 0\nclick SelectAllButton\nclick SelectAllButton\nclick NextButton\n"
 				+ "click dropOffClickableArea\nitem subloadList 1\nclick SelectAllButton\nclick NextButton\nscreen\n"));
 			Assert.Contains ("'Harbor Honda'", s [0]);
 			Assert.Contains ("'Valley Toyota'", s [0]);
@@ -47,6 +64,11 @@ namespace Evmetor.Android.Tests
 			Assert.Contains ("selectedDropoffsNumberId TextView '1'", s [2]);
 			Assert.Contains ("selectedDropoffsSigNumberId TextView '4'", s [2]);
 			Assert.Equal ("D", (string) VinTests.Vehicle (phone, 90016) ["Status"]);
+			Assert.Equal ("U", (string) VinTests.Vehicle (phone, 90015) ["Status"]);
+
+			Remove (phone, 90015);
+			string screen = phone.Run (Load + "click dropOffClickableArea\nitem subloadList 1\nscreen\nclick SelectAllButton\nclick NextButton\n");
+			Assert.Contains ("'**********JT2AE92'\n      childClue TextView 'Toyota'\n      toggleButton1 Switch '' [disabled]", screen);
 			Assert.Equal ("U", (string) VinTests.Vehicle (phone, 90015) ["Status"]);
 		}
 

@@ -34,12 +34,12 @@ namespace Evmetor.Android
 			PickupTableList.Adapter = ListAdapter;
 
             SelectAll = FindViewById<ToggleButton>(Resource.Id.SelectAllButton);
-			// Toggling select-all marks every vehicle for the chosen destination as ready or not,
-			// following the toggle.
+			// Toggling select-all marks every vehicle for the chosen destination, except those with
+			// RemovalFlag 1 whose switch stays off, as ready or not, following the toggle.
 			SelectAll.Click += delegate {
 				ListAdapter.EnableAllItems(SelectAll.Checked);
 				foreach(Vehicle v in TMSConnector.SelectedLoadDropoff){
-					if(v.Destination == TMSConnector.SelectedDestination){
+					if(v.Destination == TMSConnector.SelectedDestination && v.RemovalFlag != 1){
 						v.IsReadyForStatusChange = SelectAll.Checked;
 					}
 				} 

@@ -39,12 +39,12 @@ namespace Evmetor.Android
 			PickupTableList.Adapter = ListAdapter;
 			/* Initialize and connect SelectAll button */
 			SelectAll = FindViewById<ToggleButton> (Resource.Id.SelectAll);
-			// Select all marks every vehicle of the selected origin ready, and unchecking clears
-			// the flag.
+			// Select all marks every vehicle of the selected origin ready, except those with
+			// RemovalFlag 1 whose switch stays off, and unchecking clears the flag.
 			SelectAll.Click += (object sender, EventArgs e) => {
 				ListAdapter.EnableAllItems (SelectAll.Checked);
 				foreach (Vehicle vehicle in TMSConnector.SelectedLoadPickup) {
-					if (vehicle.Origin == TMSConnector.SelectedOrigin) {						
+					if (vehicle.Origin == TMSConnector.SelectedOrigin && vehicle.RemovalFlag != 1) {						
 						vehicle.IsReadyForStatusChange = SelectAll.Checked;						
 					}
 				}

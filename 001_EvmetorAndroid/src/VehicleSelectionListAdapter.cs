@@ -96,13 +96,15 @@ namespace Evmetor.Android
 
         public void EnableAllItems(bool isChecked)
         {
-            foreach (var subview in subviewLookUpTable.Values)
+            foreach (var entry in subviewLookUpTable)
             {
-                var childToggle = subview.FindViewById<Switch>(Resource.Id.toggleButton1);
+                var childToggle = entry.Value.FindViewById<Switch>(Resource.Id.toggleButton1);
                 // Disabled switches are always left unchecked, so select-all skips removal-flagged
-                // vehicles.
+                // vehicles; the selection then holds exactly the switches that are on.
                 childToggle.Checked = childToggle.Enabled && isChecked;
-            
+                selected.Remove(entry.Key);
+                if (childToggle.Checked)
+                    selected.Add(entry.Key);
             }
         }
 
