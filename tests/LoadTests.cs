@@ -106,8 +106,7 @@ namespace Evmetor.Android.Tests
 			// the second load's manifest already signed, so a tap opens its detail
 			var seed = JsonNode.Parse (typeof (androidServer.DriverPortal).Assembly.GetManifestResourceStream ("DriverPortal/portal-seed.json"));
 			seed ["Loads"].AsArray ().Single (l => (int) l ["Id"] == 7002) ["ManifestSigned"] = true;
-			Directory.CreateDirectory (phone.Data);
-			File.WriteAllText (Path.Combine (phone.Data, "portal-state.json"), seed.ToJsonString ());
+			phone.Portal = seed;
 
 			var s = PickUpDropOffTests.Screens (phone.Run (Phone.SignOn + "item LoadListViewSwipe 1\nitem expandableListView 0\nscreen\nclick viewDetailButton\nscreen\nback\n"
 				+ "click pickUpSigClickableArea\nclick dropOffClickableArea\nscreen\nclick pickUpClickableArea\nscreen\nback\nmenu action_sign_out\nscreen\n"));

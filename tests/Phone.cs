@@ -39,7 +39,13 @@ namespace Evmetor.Android.Tests
 			return output + error.Result;
 		}
 
-		/// <summary>What the web service replacement stored.</summary>
-		public JsonNode Portal => JsonNode.Parse (File.ReadAllText (Path.Combine (Data, "portal-state.json")));
+		/// <summary>What the web service replacement stored; set, it is what the next launch finds.</summary>
+		public JsonNode Portal {
+			get => JsonNode.Parse (File.ReadAllText (Path.Combine (Data, "portal-state.json")));
+			set {
+				Directory.CreateDirectory (Data);
+				File.WriteAllText (Path.Combine (Data, "portal-state.json"), value.ToJsonString ());
+			}
+		}
 	}
 }

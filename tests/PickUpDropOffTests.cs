@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
@@ -18,7 +17,7 @@ namespace Evmetor.Android.Tests
 		{
 			var state = phone.Portal;
 			state ["Vehicles"].AsArray ().First (v => (int) v ["Id"] == id) ["MobileRemovalFlag"] = 1;
-			File.WriteAllText (Path.Combine (phone.Data, "portal-state.json"), state.ToJsonString ());
+			phone.Portal = state;
 		}
 
 		static JsonNode LastEpod (Phone phone) => phone.Portal ["EPODs"].AsArray ().Last ();

@@ -66,7 +66,7 @@ namespace Evmetor.Android.Tests
 
 			var state = phone.Portal;
 			state ["Tokens"] = new System.Text.Json.Nodes.JsonObject ();
-			File.WriteAllText (Path.Combine (phone.Data, "portal-state.json"), state.ToJsonString ());
+			phone.Portal = state;
 			screen = phone.Run ("screen\n");
 			Assert.Contains ("activity RootPageController", screen);
 			Assert.Contains ("dialog 'Sign On Error'", screen);
