@@ -22,8 +22,13 @@ namespace Evmetor.Android.Tests
 		public void DamageClaimIsSubmittedThenNotesOffered ()
 		{
 			var phone = new Phone ();
-			string screen = phone.Run (VinTests.VinDetail + "click addDamage\n" + Steps
+			// without the steps the submit is refused, and again the second time
+			string screen = phone.Run (VinTests.VinDetail + "start SubmitClaimViewController\nclick AddDamageButton\ndialog positive\ndialog positive\n"
+				+ "click AddDamageButton\ndialog positive\nscreen\ndialog positive\nback\nclick addDamage\n" + Steps
 				+ "click AddDamageButton\ndialog positive\nscreen\ndialog negative\nscreen\ndialog positive\nscreen\n");
+			Assert.Contains ("activity SubmitClaimViewController 'Submit Claim'\n", screen);
+			Assert.Contains ("dialog 'Error'\n  message 'At least one of the properties is not set'", screen);
+			Assert.Equal (2, phone.Portal ["Claims"].AsArray ().Count);
 			Assert.Contains ("'P) At pick-up'", screen);
 			Assert.Contains ("'03) Left front door'", screen);
 			Assert.Contains ("'DE) Dent'", screen);
@@ -81,6 +86,11 @@ namespace Evmetor.Android.Tests
 			Assert.Equal ("Dent on the left door", (string) picture ["Note"]);
 			Assert.StartsWith ("1HGCM82633A004352_", (string) picture ["Name"]);
 			Assert.Equal ((80, 60), Stored (phone, picture));
+
+			// offline the picture is not sent, and the screen says so
+			screen = phone.Run (VinTests.VinDetail + "start NotePictureController\ncamera " + photo + "\nclick takeImageBtn\nnetwork off\nmenu action_save\nscreen\n");
+			Assert.Contains ("activity NotePictureController", screen);
+			Assert.Contains ("message 'Unable to send image'", screen);
 		}
 
 		[Fact]

@@ -120,12 +120,20 @@ namespace Evmetor.Android.Tests
 			Assert.StartsWith ("PickUpOriginViewController", s [3]);
 			Assert.Contains ("'Newark Auto Terminal'", s [3]);
 			Assert.StartsWith ("RootPageController", s [4]);
+
+			// relaunched at the saved load position after the load left the driver's list: back to the loads
+			var state = phone.Portal;
+			state ["Loads"].AsArray ().Single (l => (int) l ["Id"] == 7002) ["DriverId"] = 502;
+			phone.Portal = state;
+			string screen = phone.Run ("start SelectedLoadViewController\nscreen\n");
+			Assert.DoesNotContain ("exception", screen);
+			Assert.Contains ("activity LoadListSwipeController", screen);
 		}
 
 		[Fact]
 		public void LogoutFromEachMenuClearsRememberMe ()
 		{
-			const string again = "click remember_me\nclick login\n";
+			const string again = Phone.SignOnRemembered;
 			var phone = new Phone ();
 			var s = PickUpDropOffTests.Screens (phone.Run (Phone.SignOnRemembered
 				+ "menu LogoutButton\nscreen\n" + again
@@ -135,7 +143,8 @@ namespace Evmetor.Android.Tests
 			Assert.Equal (4, s.Length);
 			foreach (var screen in s) {
 				Assert.StartsWith ("RootPageController", screen);
-				Assert.Contains ("user_name EditText 'jsmith'", screen);
+				// the password is no longer kept
+				Assert.Contains ("password EditText ''", screen);
 				Assert.Contains ("remember_me Switch 'Remember me'\n", screen);
 			}
 			// the logout is stored: the next launch stays on the sign-on page until remember me signs on again

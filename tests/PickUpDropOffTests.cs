@@ -27,8 +27,8 @@ namespace Evmetor.Android.Tests
 		{
 			var phone = new Phone ();
 			var s = Screens (phone.Run (Load + "location 39.27 -76.58\nclick pickUpClickableArea\nscreen\nitem LoadSelectionList 1\nscreen\n"
-				// a switch turned on before select all on and off sends nothing
-				+ "click toggleButton1 0\nclick SelectAll\nclick SelectAll\nclick Pickup\nclick pickUpClickableArea\nitem LoadSelectionList 1\n"
+				// a switch turned on before select all on and off sends nothing, and the driver is told
+				+ "click toggleButton1 0\nclick SelectAll\nclick SelectAll\nclick Pickup\nscreen\ndialog positive\nback\nclick pickUpClickableArea\nitem LoadSelectionList 1\n"
 				+ "click SelectAll\nclick SelectAll\nclick toggleButton1 0\nclick Pickup\nscreen\n"
 				// the origin's other vehicle alone, switched off by hand after select all
 				+ "click pickUpClickableArea\nitem LoadSelectionList 1\nclick SelectAll\nclick toggleButton1 0\nclick Pickup\n"));
@@ -36,8 +36,10 @@ namespace Evmetor.Android.Tests
 			Assert.Contains ("'Philadelphia Rail Yard'", s [0]);
 			Assert.Contains ("label TextView 'From Baltimore Port Terminal To Harbor Honda'", s [1]);
 			Assert.Contains ("label TextView 'From Baltimore Port Terminal To Valley Toyota'", s [1]);
-			Assert.StartsWith ("SelectedLoadViewController", s [2]);
-			Assert.Contains ("selectedPickupsNumberId TextView '2'", s [2]);
+			Assert.StartsWith ("PickUpTableViewController", s [2]);
+			Assert.Contains ("message 'Unable to update the vehicles'", s [2]);
+			Assert.StartsWith ("SelectedLoadViewController", s [3]);
+			Assert.Contains ("selectedPickupsNumberId TextView '2'", s [3]);
 			Assert.Equal ("U", (string) VinTests.Vehicle (phone, 90011) ["Status"]);
 			Assert.Equal ("B", (string) VinTests.Vehicle (phone, 90012) ["Status"]);
 			var fix = phone.Portal ["DriverLocations"].AsArray ().Last ();
@@ -55,13 +57,14 @@ namespace Evmetor.Android.Tests
 		public void DropOffSetsAllVehiclesOfTheDestinationToD ()
 		{
 			var phone = new Phone ();
-			var s = Screens (phone.Run (Load + "click dropOffClickableArea\nscreen\nitem subloadList 1\nscreen\nclick toggleButton1 0\nclick SelectAllButton\nclick SelectAllButton\nclick NextButton\n"
+			var s = Screens (phone.Run (Load + "click dropOffClickableArea\nscreen\nitem subloadList 1\nscreen\nclick toggleButton1 0\nclick SelectAllButton\nclick SelectAllButton\nclick NextButton\nscreen\ndialog positive\nback\n"
 				+ "click dropOffClickableArea\nitem subloadList 1\nclick SelectAllButton\nclick NextButton\nscreen\n"));
 			Assert.Contains ("'Harbor Honda'", s [0]);
 			Assert.Contains ("'Valley Toyota'", s [0]);
 			Assert.Contains ("label TextView 'From Philadelphia Rail Yard To Harbor Honda'", s [1]);
-			Assert.Contains ("selectedDropoffsNumberId TextView '1'", s [2]);
-			Assert.Contains ("selectedDropoffsSigNumberId TextView '4'", s [2]);
+			Assert.Contains ("message 'Unable to update the vehicles'", s [2]);
+			Assert.Contains ("selectedDropoffsNumberId TextView '1'", s [3]);
+			Assert.Contains ("selectedDropoffsSigNumberId TextView '4'", s [3]);
 			Assert.Equal ("D", (string) VinTests.Vehicle (phone, 90016) ["Status"]);
 			Assert.Equal ("U", (string) VinTests.Vehicle (phone, 90015) ["Status"]);
 
@@ -109,6 +112,10 @@ namespace Evmetor.Android.Tests
 		public void DropOffSignaturesWithStiInPlaceOfTheCustomer ()
 		{
 			var phone = new Phone ();
+			// a relaunched preview restores the drop-off the driver chose
+			phone.Run (Load + "click dropOffSigClickableArea\nitem subloadList 1\n");
+			Assert.Contains ("destinationcode=DLR-200&loadid=7001&SelectedVehicles=90017&", phone.Run ("start EPODReportViewController\nscreen\n"));
+
 			string output = phone.Run (Load + "click dropOffSigClickableArea\nscreen\nitem subloadList 1\nmenu action_CompleteSTI\nscreen\n"
 				+ "menu action_clearSig\nscreen\ndialog positive\ntype Signer John Smith\nsign 1200\nmenu SaveSignature\ntab 2\ndialog positive\nscreen\n");
 			Assert.DoesNotContain ("error:", output);

@@ -28,6 +28,14 @@ namespace Evmetor.Android.Tests
 			Assert.Contains ("dialog 'Sign On Error'", screen);
 			Assert.Contains ("incorrect credentials were entered", screen);
 			Assert.Empty (phone.Portal ["Tokens"].AsObject ());
+
+			// the loads can't be read after sign-on: the spinner goes and the sign-on page stays
+			var seed = System.Text.Json.Nodes.JsonNode.Parse (typeof (androidServer.DriverPortal).Assembly.GetManifestResourceStream ("DriverPortal/portal-seed.json"));
+			seed ["OtherEmails"].AsArray ().Add (new System.Text.Json.Nodes.JsonObject { ["Name"] = "Boss Email", ["Address"] = "boss2@evmetor.example" });
+			phone.Portal = seed;
+			screen = phone.Run (Phone.SignOn + "screen\n");
+			Assert.DoesNotContain ("progress 'Loading'", screen);
+			Assert.Contains ("activity RootPageController", screen);
 		}
 
 		[Fact]
@@ -91,15 +99,15 @@ namespace Evmetor.Android.Tests
 		[Fact]
 		public void CrashOpensSignOnOnlineAndNoInternetOffline ()
 		{
-			// A manifest started before any sign-on has no load and throws in OnCreate; the device drops it.
-			// The handler's screen goes on top, so one Back still leaves a screen of that kind.
+			// A manifest started before any sign-on has no load: the service refuses its fetch and OnCreate
+			// throws; the device drops it. The handler's screen goes on top, so one Back still leaves a screen of that kind.
 			string screen = new Phone ().Run ("start ManifestViewController\nback\nscreen\n");
-			Assert.Contains ("exception ArgumentOutOfRangeException", screen);
+			Assert.Contains ("exception UnauthorizedAccessException", screen);
 			Assert.Contains ("activity RootPageController", screen);
 
 			// offline the screen itself goes to No Internet too; the handler opens a second one
 			screen = new Phone ().Run ("network off\nstart ManifestViewController\nback\nscreen\n");
-			Assert.Contains ("exception ArgumentOutOfRangeException", screen);
+			Assert.Contains ("exception WebException", screen);
 			Assert.Contains ("activity NoInternetController", screen);
 		}
 
@@ -112,7 +120,7 @@ namespace Evmetor.Android.Tests
 		}
 
 		[Fact]
-		public void SignOnBranches ()
+		public async System.Threading.Tasks.Task SignOnBranches ()
 		{
 			var context = FreshDevice ();
 			TMSConnector.CreateDriverContext ();
@@ -140,6 +148,12 @@ namespace Evmetor.Android.Tests
 			TMSConnector.CurrentDriver = new Driver { Token = "not-issued", UserName = "jsmith", Password = "haul2024" };
 			Assert.False (new CrownWebService (context).signOn ());
 			Assert.Equal ("", TMSConnector.CurrentDriver.Token);
+
+			// logout stores no password; the stored driver comes back with his e-mail
+			TMSConnector.CurrentDriver = new Driver { Id = 1, Token = token, UserName = "jsmith", Password = "haul2024", Email = "jsmith@evmetor.example", shouldSavePassword = true };
+			await TMSConnector.LogoutDriver ();
+			await TMSConnector.GetDriver ();
+			Assert.Equal (("", "jsmith@evmetor.example"), (TMSConnector.CurrentDriver.Password, TMSConnector.CurrentDriver.Email));
 		}
 
 		[Fact]
@@ -148,11 +162,11 @@ namespace Evmetor.Android.Tests
 			var context = FreshDevice ();
 			var prefs = new SharedPreferenceHelper (context);
 
-			prefs.Add ("Emails", new Dictionary<string, string> { { "Boss", "boss" }, { "Origin", null }, { "Unit", "A12" } });
+			prefs.Add ("Emails", new Dictionary<string, string> { { "Boss", "boss@evmetor.example" }, { "Origin", null }, { "Unit", "A 12" } });
 			var pairs = new SharedPreferenceHelper (context).GetPair ("Emails");
-			Assert.Equal ("boss", pairs ["Boss"]);
+			Assert.Equal ("boss@evmetor.example", pairs ["Boss"]);
 			Assert.Equal ("", pairs ["Origin"]);
-			Assert.Equal ("A12", pairs ["Unit"]);
+			Assert.Equal ("A 12", pairs ["Unit"]);
 			Assert.Empty (prefs.GetPair ("Missing"));
 
 			// a signature image is kept under its type's name; long enough for wrapped Base64 lines

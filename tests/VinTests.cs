@@ -70,7 +70,10 @@ namespace Evmetor.Android.Tests
 			string refused = "";
 			foreach (var vin in new [] { "1HGCM82633A00999", "1HGCM82633A0099999", "" })
 				refused += "type vinInput " + vin + "\nclick submitVin\nscreen\ndialog positive\n";
-			string screen = phone.Run (VinDetail + "menu action_add_vin\ndialog negative\n" + refused + "type vinInput 1HGCM82633A009999\nclick submitVin\nscreen\n");
+			string screen = phone.Run (VinDetail + "menu action_add_vin\ndialog negative\n" + refused + "type vinInput 1HGCM82633A009999\nclick submitVin\nscreen\n"
+				// offline the send fails: the screen closes and the app lives on to show No Internet
+				+ "menu action_add_vin\ndialog negative\ntype vinInput 1HGCM82633A008888\nnetwork off\nclick submitVin\nscreen\n");
+			Assert.Contains ("activity NoInternetController", screen);
 			Assert.Equal (3, Regex.Matches (screen, "dialog 'VIN Format Error'").Count);
 			Assert.DoesNotContain ("1HGCM82633A0099999", phone.Portal.ToJsonString ());
 			Assert.Contains ("vin TextView '1HGCM82633A009999'", screen);

@@ -59,6 +59,9 @@ namespace Evmetor.Android.Tests
 			TMSConnector.SelectedVehicle = TMSConnector.SelectedLoad.VehiclesOnLoad.Single (v => v.ID == "90012");
 			TMSConnector.Pictures = new List<VehicleDamageImageInformation> { new VehicleDamageImageInformation { Image = Jpeg (), Note = "scratch on hood", Name = "hood" } };
 			Assert.True (await service.SendVehicleDamageImagesToServer ());
+			global::Android.Device.NetworkConnected = false;
+			Assert.False (await service.SendVehicleDamageImagesToServer ());
+			global::Android.Device.NetworkConnected = true;
 			service.EmailPickupDocuments ("a@evmetor.example");
 			service.EmailPickupDocuments ("b@evmetor.example", true);
 			service.EmailDropOffDocuments ("c@evmetor.example");
@@ -134,6 +137,9 @@ namespace Evmetor.Android.Tests
 				Assert.Equal ("Pick up from row N; photo each vehicle at the gate.", loads [1].Instructions.Single ().ShippingInstruction);
 				Assert.Equal ("boss@evmetor.example", TMSConnector.OtherEmails ["Boss Email"]);
 				}
+			// a fetch the service refuses is no empty list
+			new SharedPreferenceHelper (new ContextWrapper ()).Add ("LoginToken", "not-issued");
+			Assert.ThrowsAny<Exception> (() => new CrownWebService (new ContextWrapper ()).getLoadsFromServerSync ());
 		}
 
 		static Vehicle V (int id, char status, string origin, string destination, bool signed = false) =>
@@ -147,7 +153,8 @@ namespace Evmetor.Android.Tests
 		static string [] Groups (List<Subload> subloads) => subloads.Select (g => g.Origin + ">" + g.Destination + ":" + Ids (g.VehiclesOnSubload)).ToArray ();
 
 		static Load Fresh (params int [] pickupSigned) => L ("1", V (1, 'B', "A", "X"), V (2, 'U', "A", "X", pickupSigned.Contains (2)), V (3, 'U', "A", "Y", pickupSigned.Contains (3)),
-			V (4, 'U', "B", "X"), V (5, 'U', "A", "X", true), V (6, 'D', "A", "X"), V (7, 'D', "A", "Y"), V (8, 'D', "A", "X"), V (9, 'D', "B", "X", true));
+			V (4, 'U', "B", "X"), V (5, 'U', "A", "X", true), V (6, 'D', "A", "X"), V (7, 'D', "A", "Y"), V (8, 'D', "A", "X"), V (9, 'D', "B", "X", true),
+			V (10, 'C', "A", "X"), V (11, 'C', "B", "Z"));
 
 		[Fact]
 		public void SubloadsAreGroupedAndCachedSignaturesSurviveARefresh ()
@@ -161,6 +168,8 @@ namespace Evmetor.Android.Tests
 			// Pick-up by origin only; drop-off by origin and destination; signed vehicles left out.
 			Assert.Equal (new [] { "A>X:2,3", "B>X:4" }, Groups (TMSConnector.SelectedLoad.SubloadsPickup));
 			Assert.Equal (new [] { "A>X:6,8", "A>Y:7" }, Groups (TMSConnector.SelectedLoad.SubloadsDropoff));
+			// every claimed vehicle in the one claimed group, whatever its route
+			Assert.Equal ("10,11", Ids (TMSConnector.SubloadClaimed.VehiclesOnSubload));
 
 			var signature = new byte [] { 1, 2, 3 };
 			TMSConnector.SelectedLoad.LoadCache.DriverSignature = signature;
@@ -176,6 +185,8 @@ namespace Evmetor.Android.Tests
 			Assert.Same (fresh.VehiclesOnLoad [6], TMSConnector.SelectedVehicle);
 			Assert.Equal (new [] { "B>X:4" }, Groups (TMSConnector.SelectedLoad.SubloadsPickup));
 			Assert.Equal ("2,3,5", Ids (TMSConnector.SelectedLoadDropoff));
+			Assert.Same (fresh.VehiclesOnLoad [9], TMSConnector.SubloadClaimed.VehiclesOnSubload [0]);
+			Assert.Equal ("10,11", Ids (TMSConnector.SubloadClaimed.VehiclesOnSubload));
 
 			TMSConnector.DriverLoads = new List<Load> { L ("2") };
 			TMSConnector.refreshLoads ();

@@ -60,7 +60,7 @@ namespace Evmetor.Android
 			webView.LoadUrl ("https://docs.google.com/gview?embedded=true&url=" + url);
 
 			global::Android.Util.Log.Debug ("TMSLogger", "BOL Google URL " + TMSConnector.GOOGLE_DOC + url);
-			progressDialog.Hide ();
+			progressDialog.Dismiss ();
 		}	
 	}
 }

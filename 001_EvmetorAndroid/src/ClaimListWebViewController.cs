@@ -23,13 +23,14 @@ namespace Evmetor.Android
 			webView = FindViewById<WebView> (Resource.Id.webView);
 
 
-			// A restored WebView keeps its page; a new one loads it again.
+			// A restored WebView keeps its page but not its settings, so both get them; a new one
+			// loads the page again.
+			webView.Settings.JavaScriptEnabled = true; 
+			webView.Settings.SetPluginState(WebSettings.PluginState.On);
 			if (savedInstanceState != null) {
 				webView.RestoreState(savedInstanceState);
 			} else {
 				var cred = Resources.GetString(Resource.String.carrierID);
-				webView.Settings.JavaScriptEnabled = true; 
-				webView.Settings.SetPluginState(WebSettings.PluginState.On);
 				webView.LoadUrl(string.Format("https://images.fleetportal.example/ViewDamages.aspx?vehicleID={0}&carrier={1}", TMSConnector.SelectedVehicle.ID,cred));
 			}
 

@@ -83,7 +83,7 @@ namespace Evmetor.Android
 				// stored or uploaded.
 				if (imageData != null && imageData.Count() > 0) {
 					TMSConnector.Pictures.Add (new VehicleDamageImageInformation () {
-						Name = string.Format ("{0}_{1}", TMSConnector.SelectedVehicle.VIN, DateTime.Now.ToString ("M_d_yyy_h_mm_ss")),
+						Name = string.Format ("{0}_{1}", TMSConnector.SelectedVehicle.VIN, DateTime.Now.ToString ("M_d_yyy_H_mm_ss")),
 						Note = notes.Text,
 						Image = imageData
 					});
@@ -120,9 +120,16 @@ namespace Evmetor.Android
 		{
 			if (resultCode == Result.Canceled)
 				return;
-			// The continuation runs on the UI thread, which SetImageBitmap requires.
+			// The continuation runs on the UI thread, which SetImageBitmap requires. A photo that
+			// can't be read is reported, and the file and its stream are closed once read.
 			data.GetMediaFileExtraAsync (this).ContinueWith (t => {
-				imageData = ReadFully (t.Result.GetStream ());
+				if (t.IsFaulted) {
+					Toast.MakeText (this, "Unable to read the picture.", ToastLength.Long).Show ();
+					return;
+				}
+				using (var file = t.Result)
+				using (var stream = file.GetStream ())
+					imageData = ReadFully (stream);
 				Bitmap bitmap = BitmapFactory.DecodeByteArray (imageData, 0, imageData.Length);
 
 				damageImage.SetImageBitmap (bitmap);

@@ -554,6 +554,9 @@ namespace Evmetor.Android
             catch (System.Exception ex)
             {
                 var temp = ex.Message;
+                // As getLoadsFromServer does, a failed fetch reaches the caller rather than
+                // passing for an empty or partial list.
+                throw;
             }
             return loads;
         }
@@ -1092,7 +1095,8 @@ namespace Evmetor.Android
 
                     // The PDF id is reset after saving, so the next signing starts a new document.
                     TMSConnector.SelectedLoad.LoadCache.PickUpPDFID = 0;
-                    success = result;
+                    // A vehicle whose signature was not marked keeps the whole signing failed.
+                    success = success && result;
                 }
                 if (success)
                 {
@@ -1303,6 +1307,7 @@ namespace Evmetor.Android
                 serviceConnection.EPODHeaderValue = header;
                 var request = new AuthorizeRequest { token = loginToken };
                 int id = int.Parse(TMSConnector.SelectedVehicle.ID);
+                bool sent = true;
 
                 foreach (var picture in TMSConnector.Pictures)
                 {
@@ -1316,15 +1321,15 @@ namespace Evmetor.Android
                     catch (WebException ex)
                     {
                         Console.WriteLine(ex);
+                        sent = false;
                     }
                 }
-                return true;
+                return sent;
             }
         }
 
         /// <summary>
-        /// All upload exceptions are swallowed, so this always returns true once the connection is
-        /// built.
+        /// A failed upload does not stop the others; false is returned when any of them failed.
         /// </summary>
         public bool SendVehicleDamageImagesToServerSync()
         {
@@ -1333,6 +1338,7 @@ namespace Evmetor.Android
                 serviceConnection.EPODHeaderValue = header;
                 var request = new AuthorizeRequest { token = loginToken };
                 int id = int.Parse(TMSConnector.SelectedVehicle.ID);
+                bool sent = true;
 
                 foreach (var picture in TMSConnector.Pictures)
                 {
@@ -1342,9 +1348,10 @@ namespace Evmetor.Android
                     }
                     catch (Exception ex)
                     {
+                        sent = false;
                     }
                 }
-                return true;
+                return sent;
             }
         }
 
@@ -1379,9 +1386,8 @@ namespace Evmetor.Android
                 using (var serviceConnection = new DriverPortal())
                 {
                     serviceConnection.EPODHeaderValue = header;
-                    // Each email is tagged with the Pickup workflow, the same as in
-                    // EmailPickupePOD.
-                    serviceConnection.EmaiDropoffePODSelectPdf(new AuthorizeRequest { token = loginToken }, loadID, emails.Select((EmailListItem e) => new LocationEmail { Email = e.Email, Type = e.Type, Code = e.Code, WorkFlow = Workflow.Pickup, IsPrimaryEmail = e.IsPrimaryEmail, IsNewEmail = e.IsNewEmail }).ToArray(), dropoffLocationType, dropoffLocationCode);
+                    // Each email is tagged with the Dropoff workflow.
+                    serviceConnection.EmaiDropoffePODSelectPdf(new AuthorizeRequest { token = loginToken }, loadID, emails.Select((EmailListItem e) => new LocationEmail { Email = e.Email, Type = e.Type, Code = e.Code, WorkFlow = Workflow.Dropoff, IsPrimaryEmail = e.IsPrimaryEmail, IsNewEmail = e.IsNewEmail }).ToArray(), dropoffLocationType, dropoffLocationCode);
                 }
 
             }

@@ -61,11 +61,16 @@ namespace Evmetor.Android
 						v.IsReadyForStatusChange = true;
 					}
                 }
-                // The status update runs under the progress dialog; the load screen opens whatever
-                // the returned result.
+                // The status update runs under the progress dialog; the load screen opens only when
+                // it succeeded.
+                bool result = false;
                 UIHelper.ShowProgressBar(this, "Processing", "please wait...", () => {
-					bool result = new CrownWebService(this).UpdateVinStatusToD();
+					result = new CrownWebService(this).UpdateVinStatusToD();
 				},()=>{
+					if (!result) {
+						UIHelper.ShowAlertDialog (this, "Error", "Unable to update the vehicles", "OK");
+						return;
+					}
                                 
 				    Intent k = new Intent(this,typeof(SelectedLoadViewController));
 				    StartActivity(k);

@@ -52,8 +52,9 @@ namespace Evmetor.Android
 
 			webView.Settings.BuiltInZoomControls = true;
 
-			// Runs before workFlow is set from extras, so a reload here uses the field's default
-			// value.
+			// Runs before workFlow is set from extras, so a reload here takes the workflow saved in
+			// preferences, as OnResume does.
+			workFlow = new SharedPreferenceHelper (this).GetString ("WORKFLOW") == "PICKUP" ? Workflow.Pickup : Workflow.Dropoff;
 			InitializeSelectedLoad ();
 
 			// Extras are read only on first creation; the workflow falls back to Dropoff for any

@@ -46,8 +46,8 @@ namespace Evmetor.Android
             }
             ViewGroup.LayoutParams lp = mListView.LayoutParameters; 
             // Dividers sit only between rows, so three rows of 50 with a divider of 2 give 150 + 2
-            // * 2 = 154. With no rows the divider count goes to -1.
-            lp.Height = height + (mListView.DividerHeight * (mListAdapter.Count - 1));
+            // * 2 = 154. With no rows there is no divider and the height is 0.
+            lp.Height = height + (mListView.DividerHeight * Math.Max(0, mListAdapter.Count - 1));
             mListView.LayoutParameters = lp;
             mListView.RequestLayout();
         }
@@ -156,6 +156,9 @@ namespace Evmetor.Android
             {
 
                 case Resource.Id.sendEmail_button:
+                    // The lists are filled once OnCreate's fetch is done; until then there is
+                    // nothing to send or add to.
+                    if (dealerEmailData == null) break;
 
                     // Gather emails that have checked checkbox and send email
                     var emailsToSend = new List<EmailListItem>();
@@ -202,6 +205,7 @@ namespace Evmetor.Android
 
                     break;
                 case Resource.Id.addDealer:
+                    if (dealerEmailData == null) break;
                     var transaction = FragmentManager.BeginTransaction();
                     // Any earlier copy of the dialog is removed first so only one is shown at a
                     // time.

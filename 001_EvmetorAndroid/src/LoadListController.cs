@@ -72,9 +72,8 @@ namespace Evmetor.Android
 			int position = e.Position;
 
 
-			// FindViewById returns the first view with this id, so only one row's swipe state is
-			// checked, not necessarily the row that was tapped.
-			var swipe = FindViewById<AndroidSwipeLayout.SwipeLayout> (Resource.Id.swipe);
+			// The tapped row's own swipe layout tells whether its options are open.
+			var swipe = e.View.FindViewById<AndroidSwipeLayout.SwipeLayout> (Resource.Id.swipe);
 			// A tap while the row's options are swiped open does not open the load.
 			if (swipe.OpenStatus == AndroidSwipeLayout.SwipeLayout.Status.Close) 
 			{
@@ -226,6 +225,8 @@ namespace Evmetor.Android
 
 		public override void FillValues(int position, View convertView)
 		{
+			// A reused row shows another load, so its buttons read the position kept here.
+			convertView.Tag = position;
 			var load = loads[position];
 			// Set Title
 			var titleView = convertView.FindViewById<TextView>(Resource.Id.LoadRowLoadNumberTextView);
@@ -291,8 +292,8 @@ namespace Evmetor.Android
 
 			//Add a listener.
 			var detailsButton = view.FindViewById<Button>(Resource.Id.LoadRowPullDownOpen);
-			// Each handler captures the position passed to GenerateView; the rows are not reused,
-			// so the value stays tied to its row.
+			// Rows are reused for other positions, so each handler reads the row's current position
+			// from the view's tag, which FillValues sets.
 			detailsButton.Click += (object sender, EventArgs eventArgs) => 
 				{
 					var transaction = context.FragmentManager.BeginTransaction();
@@ -308,7 +309,7 @@ namespace Evmetor.Android
 					transaction.AddToBackStack(null);
 
 					var args = new Bundle();
-					args.PutInt("position", position);
+					args.PutInt("position", (int) view.Tag);
 					var fragment = LoadListDetailFragment.NewInstance(args);
 
 					fragment.Show(transaction, "dialog");
@@ -320,7 +321,7 @@ namespace Evmetor.Android
 				{
 					// The manifest screen reads TMSConnector.SelectedLoad, so it must be set
 					// before the activity starts.
-					TMSConnector.SelectedLoad = TMSConnector.DriverLoads[position];
+					TMSConnector.SelectedLoad = TMSConnector.DriverLoads[(int) view.Tag];
 					Intent loadSegue = new Intent(context, typeof(ManifestViewController));
 					context.StartActivity(loadSegue);
 				};
@@ -329,7 +330,7 @@ namespace Evmetor.Android
 			bolButton.Click += (object sender, EventArgs eventArgs) =>
 			{
 				Intent loadSegue = new Intent(context, typeof(BOLViewController));
-				loadSegue.PutExtra("LOADID", TMSConnector.DriverLoads[position].LoadID);
+				loadSegue.PutExtra("LOADID", TMSConnector.DriverLoads[(int) view.Tag].LoadID);
 				context.StartActivity(loadSegue);
 			};
 

@@ -142,9 +142,9 @@ namespace Evmetor.Android
             //set scale            
             int scale = Math.Min(imageWidth / (int)widthInDp, imageHeight / (int)heightInDp);
             options.InJustDecodeBounds = false;
-            // The sample size is fixed at 1, so the full-resolution image is decoded and the
-            // computed scale has no effect.
-            options.InSampleSize = 1;
+            // The image is decoded at the computed scale, about the size it is shown at, rather
+            // than at full resolution.
+            options.InSampleSize = scale;
             options.InPurgeable = true;
             img = BitmapFactory.DecodeFile(path, options);
 
@@ -214,11 +214,11 @@ namespace Evmetor.Android
                 if (TMSConnector.SelectedVehicle == null)
                     LoadSelectedVehicle(); 
 
-                // The name joins the VIN and the local capture time, so two saves in the same
-                // second for one VIN get the same name.
+                // The name joins the VIN and the local capture time on a 24-hour clock, so two
+                // saves in the same second for one VIN get the same name.
                 TMSConnector.Pictures.Add(new VehicleDamageImageInformation{
                     Name = string.Format("{0}_{1}", 
-                                        TMSConnector.SelectedVehicle.VIN,DateTime.Now.ToString("M_d_yyy_h_mm_ss")), 
+                                        TMSConnector.SelectedVehicle.VIN,DateTime.Now.ToString("M_d_yyy_H_mm_ss")), 
                     Note = notes.Text,
                     Image = PictureByteStream.ToArray()});
 
@@ -278,9 +278,9 @@ namespace Evmetor.Android
 
         public static Bitmap MaxResizeBitmap(Bitmap sourceImage, float maxWidth, float maxHeight)
         {
-            // The larger ratio is used: for a 4000 by 2000 image and a 1024 limit, ratio is 0.512,
-            // giving 2048 by 1024, so one side may stay above the limit.
-            float ratio = Math.Max(((float)maxWidth) / sourceImage.Width, ((float)maxHeight) / sourceImage.Height);
+            // The smaller ratio is used: for a 4000 by 2000 image and a 1024 limit, ratio is
+            // 0.256, giving 1024 by 512, so neither side stays above the limit.
+            float ratio = Math.Min(((float)maxWidth) / sourceImage.Width, ((float)maxHeight) / sourceImage.Height);
 
             // An image already smaller than the limits in both directions is returned unchanged
             // rather than enlarged.

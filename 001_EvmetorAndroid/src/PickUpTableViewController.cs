@@ -62,10 +62,15 @@ namespace Evmetor.Android
 						v.IsReadyForStatusChange = true;
 					}
 				}
-				// The next screen opens whatever the update result, since success is not read.
+				// The next screen opens only when the update succeeded; otherwise the driver stays here.
+				bool success = false;
 				await UIHelper.ShowProgressBarAsync (this, "Processing", "please wait...", async () =>  {
-					bool success = await new CrownWebService(this).UpdateVinStatusToU();
+					success = await new CrownWebService(this).UpdateVinStatusToU();
 				}, () => {
+					if (!success) {
+						UIHelper.ShowAlertDialog (this, "Error", "Unable to update the vehicles", "OK");
+						return;
+					}
 					Intent intent = new Intent (this, typeof(SelectedLoadViewController));
 					StartActivity (intent);
 					Finish ();

@@ -28,12 +28,14 @@ namespace Evmetor.Android
 
         /// <summary>
         /// Order matters: the connectivity check runs before the layout is set, and the driver
-        /// context and location service start before any stored driver is read.
+        /// context and location service start before any stored driver is read. Without a
+        /// connection the page has finished and goes no further.
         /// </summary>
         protected async override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             CheckConnectivity();
+            if (IsFinishing) return;
             SetContentView(Resource.Layout.LoginPage);
             TMSConnector.CreateDriverContext();
 
@@ -124,9 +126,9 @@ namespace Evmetor.Android
         {
             try
             {
-                // The sign-on call is synchronous and runs on the UI thread; its result message is
-                // read from TMSConnector.SignOnMessage.
-                bool signOnSuccess = new CrownWebService(this).signOn();
+                // The synchronous sign-on call runs off the UI thread; its result message is read
+                // from TMSConnector.SignOnMessage.
+                bool signOnSuccess = await System.Threading.Tasks.Task.Run(() => new CrownWebService(this).signOn());
                 if (!signOnSuccess)
                 {
                     UIHelper.ShowAlertDialog(this, "Sign On Error", TMSConnector.SignOnMessage, "OK", null, false);
@@ -157,9 +159,9 @@ namespace Evmetor.Android
             }
             catch (Exception e)
             {
-                // Exceptions are logged and swallowed, so a failed sign-on leaves the user on this
-                // page with no dialog.
+                // A failed sign-on or load fetch leaves the user on this page with its message.
                 Log.Debug("TMSLogger", "SignOn() " + e.Message);
+                UIHelper.ShowAlertDialog(this, "Sign On Error", e.Message, "OK", null, false);
             }
         }
 

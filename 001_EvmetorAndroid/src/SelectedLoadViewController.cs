@@ -40,7 +40,18 @@ namespace Evmetor.Android
             
             SetContentView(Resource.Layout.LoadDetailsView);
             // check to see if user selected a load
-            await InitializeLoad();
+            try
+            {
+                await InitializeLoad();
+            }
+            catch (Exception)
+            {
+                // The saved load can't be found again (the load list changed): the driver chooses
+                // from the loads.
+                StartActivity(typeof(LoadListSwipeController));
+                Finish();
+                return;
+            }
 
             tableRow1 = FindViewById<LinearLayout>(Resource.Id.tableRow1);
             tableRow2 = FindViewById<LinearLayout>(Resource.Id.tableRow2);

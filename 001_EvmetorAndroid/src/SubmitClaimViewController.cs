@@ -58,12 +58,12 @@ namespace Evmetor.Android
 				    TMSConnector.SelectedInspectionLocation == null) {
 					/* problem */
 					TMSConnector.ResetClaimControllers ();
-					// Set to empty after the reset so the fields hold empty strings rather than
-					// null.
-					TMSConnector.SelectedInspectionLocation = string.Empty;
-					TMSConnector.SelectedDamageSeverity = string.Empty;
-					TMSConnector.SelectedDamageType = string.Empty;
-					TMSConnector.SelectedDamageArea = string.Empty;
+					// Cleared after the reset, so a second submit is refused the same way until
+					// each step is chosen again.
+					TMSConnector.SelectedInspectionLocation = null;
+					TMSConnector.SelectedDamageSeverity = null;
+					TMSConnector.SelectedDamageType = null;
+					TMSConnector.SelectedDamageArea = null;
 					UIHelper.ShowAlertDialog (this, "Error", "At least one of the properties is not set", "OK");
 					return;
 				}

@@ -23,12 +23,14 @@ namespace Evmetor.Android
 		void AndroidEnvironment_UnhandledExceptionRaiser (object sender, RaiseThrowableEventArgs e)
 		{			
 			// A crash without a connection opens the no-internet screen; otherwise the app returns
-			// to the start screen.
+			// to the start screen. Started from the application, the screen needs a new task, and
+			// the crash is handled so the process lives on to show it.
 			if (!NetworkDetector.isInternetAvailable (this)) {
-				StartActivity (new Intent (this, typeof(NoInternetController)));
+				StartActivity (new Intent (this, typeof(NoInternetController)).AddFlags (ActivityFlags.NewTask));
 			} else {
-				StartActivity (new Intent (this, typeof(RootPageController)));
+				StartActivity (new Intent (this, typeof(RootPageController)).AddFlags (ActivityFlags.NewTask));
 			}
+			e.Handled = true;
 		}
 				
 	}

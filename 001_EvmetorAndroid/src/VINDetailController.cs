@@ -56,6 +56,7 @@ namespace Evmetor.Android
             make = FindViewById<TextView>(Resource.Id.make);
             model = FindViewById<TextView>(Resource.Id.model);
             weight = FindViewById<TextView>(Resource.Id.weight);
+            InitFonts(font, lbFont);
 
 			// The vehicle must be restored before LoadVINData reads SelectedVehicle.
 			InitializeVehicle ();

@@ -65,6 +65,8 @@ namespace Evmetor.Android
 					holder.AddView(subview);
 
 					var toggle = subview.FindViewById<Switch>(Resource.Id.toggleButton1);
+					// A redrawn row shows the selection it had.
+					toggle.Checked = selected.Contains(vehicle.VIN);
 					// Vehicles with RemovalFlag 1 show a switch that cannot be toggled by hand.
 					if(vehicle.RemovalFlag == 1)
 					{

@@ -1,5 +1,6 @@
 // Stand-in for Java.Lang.Object's JNI side: its handle in the JNI stand-in's table (Android.Runtime.JNIEnv),
-// SetHandle, the threshold class and type, GetObject<T>, Dispose, a C# string as java.lang.String; and Java.Lang.IRunnable.
+// SetHandle, the threshold class and type, GetObject<T>, Dispose, a C# string as java.lang.String, an int as
+// java.lang.Integer; and Java.Lang.IRunnable.
 using System;
 using Android.Runtime;
 
@@ -49,6 +50,17 @@ namespace Java.Lang
 
 		/// <summary>A C# string as a Java object (java.lang.String).</summary>
 		public static implicit operator Object (string value) => value == null ? null : new JavaString (value);
+
+		/// <summary>An int as a Java object (java.lang.Integer), and back.</summary>
+		public static implicit operator Object (int value) => new JavaInteger (value);
+		public static explicit operator int (Object value) => ((JavaInteger) value).Value;
+	}
+
+	[Register ("java/lang/Integer", DoNotGenerateAcw = true)]
+	sealed class JavaInteger : Object
+	{
+		public JavaInteger (int value) { Value = value; }
+		public int Value { get; }
 	}
 
 	[Register ("java/lang/String", DoNotGenerateAcw = true)]

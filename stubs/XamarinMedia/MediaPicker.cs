@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Mobile's Xamarin.Media (MediaPicker): taking a photo goes to the device's camera
 // (an ActionImageCapture intent), which saves its image under the options' Directory and Name.
+using System;
 using System.IO;
 using System.Threading.Tasks;
 using Android.Content;
@@ -32,7 +33,7 @@ namespace Xamarin.Media
 		}
 	}
 
-	public class MediaFile
+	public class MediaFile : IDisposable
 	{
 		public MediaFile (string path) { Path = path; }
 
@@ -40,6 +41,9 @@ namespace Xamarin.Media
 
 		/// <summary>The photo's bytes; the file may be written again while a stream is open (Android locks no files).</summary>
 		public Stream GetStream () => new FileStream (Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
+
+		/// <summary>It holds nothing open: each stream is the caller's to close.</summary>
+		public void Dispose () { }
 	}
 
 	public static class MediaPickerExtensions

@@ -123,7 +123,8 @@ namespace Evmetor.Android.Model
 					BaseId = d.BaseId,
 					FirstName = d.FirstName,
 					LastName = d.LastName,
-					FullName = d.FullName
+					FullName = d.FullName,
+					Email = d.Email
 				};
 			}
 			else
@@ -146,9 +147,10 @@ namespace Evmetor.Android.Model
 
 		public static async Task LogoutDriver()
 		{
-			// The flag is cleared before saving so the stored record no longer keeps the password
-			// option.
+			// The flag and the password are cleared before saving, so the stored record keeps
+			// neither, as a sign-on without remember me keeps no password.
 			CurrentDriver.shouldSavePassword = false;
+			CurrentDriver.Password = string.Empty;
 			await driverRepo.setDriverContext();
 		}
 
@@ -215,7 +217,7 @@ namespace Evmetor.Android.Model
 			else if (v.Status == 'C')
 			{
 				// All claimed vehicles share the single SubloadClaimed, which is created again
-				// when it is null or has no vehicles.
+				// when it is null or has no vehicles; every later claimed vehicle joins it.
 				if (SubloadClaimed == null || SubloadClaimed.VehiclesOnSubload.Count == 0)
 				{
 					List<Vehicle> vList = new List<Vehicle>();
@@ -228,7 +230,7 @@ namespace Evmetor.Android.Model
 
 					};
 				}
-				else if (SelectedLoad.SubloadsDropoff.Exists(x => x.Origin == v.Origin && x.Destination == v.Destination))
+				else
 				{
 					SubloadClaimed.VehiclesOnSubload.Add(v);
 				}
@@ -317,10 +319,11 @@ namespace Evmetor.Android.Model
 
 			SelectedLoadPickup = new List<Vehicle>();
 			SelectedLoadDropoff = new List<Vehicle>();
-			// addToSubload expects these lists to exist, so they are rebuilt empty here before any
-			// vehicle is added.
+			// addToSubload expects these lists to exist, so they are rebuilt empty here, and the
+			// claimed group is started again, before any vehicle is added.
 			SelectedLoad.SubloadsPickup = new List<Subload>();
 			SelectedLoad.SubloadsDropoff = new List<Subload>();
+			SubloadClaimed = null;
 
 			foreach (Vehicle v in SelectedLoad.VehiclesOnLoad)
 			{

@@ -42,7 +42,7 @@ namespace Evmetor.Android.Utility
 
         /// <summary>
         /// Stored as "key:value," per pair, always with a trailing comma; a null value becomes
-        /// empty. Keys or values containing ':' or ',' do not round-trip.
+        /// empty. Keys containing ':' or ',' and values containing ',' do not round-trip.
         /// </summary>
         public void Add(string key, Dictionary<string, string> pairs)
         {
@@ -114,14 +114,12 @@ namespace Evmetor.Android.Utility
             Dictionary<string, string> pairs = new Dictionary<string, string>();
             if (value != "")
             {
-                // The trailing comma leaves an empty last segment; the regex then fails and its
-                // empty groups become an empty key and value.
-                var splittedValue = value.Split(',');
+                // The trailing comma's empty last segment is dropped.
+                var splittedValue = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var pair in splittedValue)
                 {
-                    // \w excludes spaces and punctuation, so such values are cut at the first
-                    // non-word character.
-                    var p = Regex.Match(pair, @"(\w+):(\w*)");
+                    // The value is everything after the key's ':', spaces and punctuation included.
+                    var p = Regex.Match(pair, @"(\w+):(.*)");
                     // Dictionary.Add throws on a repeated key, including a second unmatched
                     // segment producing another empty key.
                     pairs.Add(p.Groups?[1]?.ToString(), p.Groups?[2]?.ToString());

@@ -14,7 +14,7 @@ namespace Evmetor.Android.Utility
         /// Set once when the class loads, so every file written in the process gets the same
         /// prefix, and equal filenames overwrite each other.
         /// </summary>
-        static String now = String.Format("{0:HH:mm:ss tt}", DateTime.Now);
+        static String now = String.Format("{0:HH-mm-ss tt}", DateTime.Now);
 
         public static string createFileFromByteArray(string filename, byte[] bytes)
         {

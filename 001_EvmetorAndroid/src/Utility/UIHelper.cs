@@ -16,8 +16,9 @@ namespace Evmetor.Android.Utility
     {
         /// <summary>
         /// Shows a spinner, runs longTask on a new background thread, then dismisses the spinner
-        /// and runs UITask on the UI thread. Call it from the UI thread, because the dialog is
-        /// built and shown on the calling thread.
+        /// and runs UITask on the UI thread, also after longTask threw, so UITask sees the results
+        /// that longTask left unset. Call it from the UI thread, because the dialog is built and
+        /// shown on the calling thread.
         /// </summary>
         public static void ShowProgressBar(Activity context, string title, string message, Action longTask, Action UITask)
         {
@@ -33,8 +34,15 @@ namespace Evmetor.Android.Utility
             // longTask runs.
             new System.Threading.Thread(new ThreadStart(delegate
             {
-                //RUN LONG BLOCKING OPERATION/TASK
-                longTask();
+                try
+                {
+                    //RUN LONG BLOCKING OPERATION/TASK
+                    longTask();
+                }
+                catch (System.Exception e)
+                {
+                    Log.Debug("TMSLogger", e.ToString());
+                }
 
                 //EVENT TO OCCUR AFTER OPERATION
                 context.RunOnUiThread(() =>
@@ -72,8 +80,8 @@ namespace Evmetor.Android.Utility
 
         /// <summary>
         /// longTask is awaited on the calling context, and the dismiss and UITask are then posted
-        /// to the UI thread. If longTask throws, the exception propagates from the await, and
-        /// neither the dismiss nor UITask runs.
+        /// to the UI thread. If longTask throws, the spinner is dismissed and the exception
+        /// propagates from the await; UITask does not run.
         /// </summary>
         public static async Task ShowProgressBarAsync(Activity context, string title, string message, Func<Task> longTask, Action UITask)
         {
@@ -87,7 +95,15 @@ namespace Evmetor.Android.Utility
 
             // The spinner stays visible across this await. It is only dismissed after the awaited
             // task completes.
-            await longTask();
+            try
+            {
+                await longTask();
+            }
+            catch
+            {
+                progressDialog.Dismiss();
+                throw;
+            }
 
             context.RunOnUiThread(() =>
                 {
@@ -100,8 +116,9 @@ namespace Evmetor.Android.Utility
         }
 
         /// <summary>
-        /// Runs longTask through the task factory and hands its result to UITask on the UI thread.
-        /// The method returns at once, without waiting for the work.
+        /// Runs longTask through the task factory and hands its result to UITask on the UI thread;
+        /// a longTask that threw hands on the default value (false for a bool). The method returns
+        /// at once, without waiting for the work.
         /// </summary>
         public static void Promise<T>(Activity context, string title, string message, Func<T> longTask, Action<T> UITask)
         {
@@ -123,8 +140,8 @@ namespace Evmetor.Android.Utility
                         {
                             progressDialog.Dismiss();
                             // task.Result does not block here, because the continuation only runs
-                            // after exec has finished.
-                            UITask(task.Result);
+                            // after exec has finished; it is read only when exec did not fault.
+                            UITask(task.IsFaulted ? default(T) : task.Result);
                         });
                 });
         }
@@ -243,9 +260,8 @@ namespace Evmetor.Android.Utility
             {
                 View view = convertView;
 
-                // The layout is chosen only when a row is first inflated. A recycled convertView
-                // keeps whichever layout it was inflated with, so it can come back at a position
-                // of the other parity.
+                // The layout is chosen only when a row is first inflated; the two view types below
+                // make the list hand back a recycled row only at a position of the same parity.
                 if (view == null)
                 {
                     if (position % 2 == 0)
@@ -264,6 +280,10 @@ namespace Evmetor.Android.Utility
 
                 return view;
             }
+
+            public override int ViewTypeCount => 2;
+
+            public override int GetItemViewType(int position) => position % 2;
         }
 
         /// <summary>

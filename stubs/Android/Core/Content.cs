@@ -32,10 +32,13 @@ namespace Android.Content
 		public virtual void StartActivity (Intent intent) => Launch (intent, -1);
 		public void StartActivity (Type type) => StartActivity (new Intent (this, type));
 
-		/// <summary>Starts the intent's activity (posted, as Android does); an intent naming no class goes to the device's external activities.</summary>
+		/// <summary>Starts the intent's activity (posted, as Android does); an intent naming no class goes to the device's external activities.
+		/// Outside an activity (the application, a service) the intent must ask for a new task.</summary>
 		internal void Launch (Intent intent, int requestCode)
 		{
 			var caller = this as Activity;
+			if (caller == null && !intent.Flags.HasFlag (ActivityFlags.NewTask))
+				throw new AndroidRuntimeException ("Calling startActivity() from outside of an Activity context requires the FLAG_ACTIVITY_NEW_TASK flag.");
 			if (intent.Component == null) {
 				if (intent.Action == null || !Device.ExternalActivities.TryGetValue (intent.Action, out var external))
 					throw new ActivityNotFoundException ("No Activity found to handle " + intent.Action);

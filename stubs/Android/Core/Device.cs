@@ -174,7 +174,7 @@ namespace Android
 				App = appType == null ? new Application () : (Application) Activator.CreateInstance (appType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object [] { IntPtr.Zero, JniHandleOwnership.DoNotTransfer }, null);
 				App.OnCreate ();
 				var main = app.GetTypes ().First (t => t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
-				App.StartActivity (new Intent (App, main));
+				App.StartActivity (new Intent (App, main).AddFlags (ActivityFlags.NewTask));
 			});
 			WaitIdle ();
 		}

@@ -28,6 +28,8 @@ namespace Android.Widget
 		public abstract long GetItemId (int position);
 		public abstract View GetView (int position, View convertView, ViewGroup parent);
 		public virtual void NotifyDataSetChanged () => Changed?.Invoke ();
+		public virtual int ViewTypeCount => 1;
+		public virtual int GetItemViewType (int position) => 0;
 	}
 
 	public abstract class BaseAdapter<T> : BaseAdapter

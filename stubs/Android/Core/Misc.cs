@@ -1,4 +1,4 @@
-// Stand-in for small parts of Mono.Android: Android.Util (Log, Base64, DisplayMetrics), Android.Net's
+// Stand-in for small parts of Mono.Android: Android.Util (Log, Base64, DisplayMetrics, AndroidRuntimeException), Android.Net's
 // ConnectivityManager and NetworkInfo (the device's network state), the non-JNI part of
 // Android.Runtime, and Android's own resource ids (global::Android.Resource).
 using System;
@@ -13,6 +13,11 @@ namespace Android.Util
 	{
 		static int Write (string level, string tag, string msg) { Console.Error.WriteLine (level + "/" + tag + ": " + msg); return 0; }
 		public static int Debug (string tag, string msg) => Write ("D", tag, msg);
+	}
+
+	public class AndroidRuntimeException : Exception
+	{
+		public AndroidRuntimeException (string message) : base (message) { }
 	}
 
 	[Flags]

@@ -35,6 +35,7 @@ namespace Android.Views
 		public int MeasuredHeight { get; private set; }
 		public int Width { get; internal set; }
 		public int Height { get; internal set; }
+		public Java.Lang.Object Tag { get; set; }
 		internal int BackgroundResource, MinimumHeight;
 		internal int [] Padding = new int [4];
 
