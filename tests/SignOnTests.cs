@@ -85,15 +85,18 @@ namespace Evmetor.Android.Tests
 		public void NoConnectionOpensNoInternetUntilOnline ()
 		{
 			string screen = new Phone ().Run ("network off\nstart RootPageController\nscreen\nclick try_again\nscreen\nnetwork on\nclick try_again\nscreen\n"
-				+ Phone.SignOn + "network off\nback\nscreen\n");
+				+ Phone.SignOn + "network off\nback\nscreen\n"
+				+ "network on\nclick try_again\n" + Phone.SignOn + "item LoadListViewSwipe 0\nnetwork off\nback\nscreen\n");
 			var screens = screen.Split ("activity ").Skip (1).ToArray ();
-			Assert.Equal (4, screens.Length);
+			Assert.Equal (5, screens.Length);
 			Assert.StartsWith ("NoInternetController 'No Internet'", screens [0]);
 			Assert.Contains ("toast 'Please check your network connection and try again.'", screens [0]);
 			Assert.StartsWith ("NoInternetController", screens [1]);
 			Assert.StartsWith ("RootPageController", screens [2]);
-			// the sign-on page resumed offline after the load list closes
+			// the sign-on page resumed offline after the load list closes, and the load list offline
 			Assert.StartsWith ("NoInternetController", screens [3]);
+			Assert.StartsWith ("NoInternetController", screens [4]);
+			Assert.DoesNotContain ("exception", screen);
 		}
 
 		[Fact]

@@ -56,6 +56,8 @@ namespace Evmetor.Android
 		protected override void OnResume()
 		{
 			base.OnResume();
+			// Without a connection the base has finished this screen, and there is nothing to fetch.
+			if (IsFinishing) return;
 
 			// 
 			// Important: The data is already loaded into the page from the OnCreate method
