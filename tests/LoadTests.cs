@@ -104,7 +104,7 @@ namespace Evmetor.Android.Tests
 		{
 			var phone = new Phone ();
 			// the second load's manifest already signed, so a tap opens its detail
-			var seed = JsonNode.Parse (typeof (androidServer.DriverPortal).Assembly.GetManifestResourceStream ("DriverPortal/portal-seed.json"));
+			var seed = Phone.Seed;
 			seed ["Loads"].AsArray ().Single (l => (int) l ["Id"] == 7002) ["ManifestSigned"] = true;
 			phone.Portal = seed;
 

@@ -39,6 +39,9 @@ namespace Evmetor.Android.Tests
 			return output + error.Result;
 		}
 
+		/// <summary>The web service replacement's seed data, as a fresh service starts from.</summary>
+		public static JsonNode Seed => JsonNode.Parse (typeof (androidServer.DriverPortal).Assembly.GetManifestResourceStream ("DriverPortal/portal-seed.json"));
+
 		/// <summary>What the web service replacement stored; set, it is what the next launch finds.</summary>
 		public JsonNode Portal {
 			get => JsonNode.Parse (File.ReadAllText (Path.Combine (Data, "portal-state.json")));

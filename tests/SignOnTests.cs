@@ -30,7 +30,7 @@ namespace Evmetor.Android.Tests
 			Assert.Empty (phone.Portal ["Tokens"].AsObject ());
 
 			// the loads can't be read after sign-on: the spinner goes and the sign-on page stays
-			var seed = System.Text.Json.Nodes.JsonNode.Parse (typeof (androidServer.DriverPortal).Assembly.GetManifestResourceStream ("DriverPortal/portal-seed.json"));
+			var seed = Phone.Seed;
 			seed ["OtherEmails"].AsArray ().Add (new System.Text.Json.Nodes.JsonObject { ["Name"] = "Boss Email", ["Address"] = "boss2@evmetor.example" });
 			phone.Portal = seed;
 			screen = phone.Run (Phone.SignOn + "screen\n");

@@ -1,5 +1,6 @@
 using System;
 using System.Net.NetworkInformation;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -128,7 +129,7 @@ namespace Evmetor.Android
             {
                 // The synchronous sign-on call runs off the UI thread; its result message is read
                 // from TMSConnector.SignOnMessage.
-                bool signOnSuccess = await System.Threading.Tasks.Task.Run(() => new CrownWebService(this).signOn());
+                bool signOnSuccess = await Task.Run(() => new CrownWebService(this).signOn());
                 if (!signOnSuccess)
                 {
                     UIHelper.ShowAlertDialog(this, "Sign On Error", TMSConnector.SignOnMessage, "OK", null, false);
