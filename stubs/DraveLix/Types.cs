@@ -1,5 +1,5 @@
 // Stand-in for the DraveLix barcode picker library (Java-side classes com/evsanix/barcodepicker/*):
-// the picker types that 002_Com's binding names in its signatures and that ScanItController calls.
+// the picker types that the DraveLix.Android binding names in its signatures and that ScanItController calls.
 using System;
 using System.Collections.Generic;
 using Android.Runtime;
