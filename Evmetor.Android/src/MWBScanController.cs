@@ -40,7 +40,7 @@ namespace Evmetor.Android
 
             // Before API 23 the camera permission is granted at install, so the scanner starts at
             // once.
-            if((int)Build.VERSION.SdkInt < 23) //below marshmallow
+            if(Build.VERSION.SdkInt < BuildVersionCodes.M) //below marshmallow
                 startScanner(true);
             else if (ContextCompat.CheckSelfPermission(this, 
                 global::Android.Manifest.Permission.Camera) != global::Android.Content.PM.Permission.Granted)

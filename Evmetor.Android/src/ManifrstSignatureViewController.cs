@@ -98,7 +98,7 @@ namespace Evmetor.Android
 			if (agreementSwitch.Checked) {
 				// A signature is accepted only when it has more than 1000 points, which screens
 				// out taps and very short strokes.
-				if (signaturePad.Points.Length > 1000) {
+				if (signaturePad.Points.Length > TMSConnector.SIGNATURE_POINTS) {
 					// Save the bitmap image as byte data
 					var bitmap = signaturePad.GetImage (global::Android.Graphics.Color.Black, global::Android.Graphics.Color.White, true, true);
 					var stream = new MemoryStream ();

@@ -34,7 +34,7 @@ namespace Evmetor.Android
 			PickupTableList.DividerHeight = 0;
 
 			/* Setup the listview to load the cells with the selection temples */
-			ListAdapter = new VehicleSelectionListAdapter (this, Resource.Layout.CrossPlatformSingleSelectionView, 2130968606, populateData (), TMSConnector.SelectedLoadPickup);
+			ListAdapter = new VehicleSelectionListAdapter (this, Resource.Layout.CrossPlatformSingleSelectionView, Resource.Layout.PickUpTableViewSublist, populateData (), TMSConnector.SelectedLoadPickup);
 
 			PickupTableList.Adapter = ListAdapter;
 			/* Initialize and connect SelectAll button */

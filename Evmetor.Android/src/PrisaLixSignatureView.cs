@@ -121,7 +121,7 @@ namespace Evmetor.Android
                 return;
             }
             // Signatures with fewer than 1000 recorded points are rejected and the pad is cleared.
-            if (signaturePad.Points.Length < 1000)
+            if (signaturePad.Points.Length < TMSConnector.SIGNATURE_POINTS)
             {
                 UIHelper.ShowAlertDialog(this, "Invalid Signature", "The signature provided does not seem to be valid. Try again...", "OK");
                 signaturePad.Clear();
