@@ -218,24 +218,24 @@ namespace Evmetor.Android
             if (!hasOriginSignature)
             {
                 // lock both 2nd and 3rd tab
-                ((ViewGroup)TabWidget).GetChildAt(1).Enabled = false;
-                ((ViewGroup)TabWidget).GetChildAt(2).Enabled = false;
+                TabWidget.GetChildAt(1).Enabled = false;
+                TabWidget.GetChildAt(2).Enabled = false;
 
             }
             // if driver sig is not complete, disable last tab
             else if (!hasDriverSignature)
             {
-                ((ViewGroup)TabWidget).GetChildAt(0).Enabled = false;
-                ((ViewGroup)TabWidget).GetChildAt(1).Enabled = true;
-                ((ViewGroup)TabWidget).GetChildAt(2).Enabled = false;
+                TabWidget.GetChildAt(0).Enabled = false;
+                TabWidget.GetChildAt(1).Enabled = true;
+                TabWidget.GetChildAt(2).Enabled = false;
                 // Moves the user to the driver tab once the customer tab is locked.
                 TabHost.CurrentTab = 1;
             }
             else
             {
-                ((ViewGroup)TabWidget).GetChildAt(0).Enabled = false;
-                ((ViewGroup)TabWidget).GetChildAt(1).Enabled = true;
-				var last_view = ((ViewGroup)TabWidget).GetChildAt(2);
+                TabWidget.GetChildAt(0).Enabled = false;
+                TabWidget.GetChildAt(1).Enabled = true;
+				var last_view = TabWidget.GetChildAt(2);
                 last_view.Enabled = true;
                 // Highlights the submit tab once it is unlocked.
                 last_view.SetBackgroundColor(Color.ParseColor("#fff68f"));

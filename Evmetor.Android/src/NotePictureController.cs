@@ -270,7 +270,7 @@ namespace Evmetor.Android
             // create a matrix for the manipulation            
             Matrix matrix = new Matrix();
             //resize the bit map            
-            matrix.PostScale((float)(newWidth / width), (float)(newHeight / height));
+            matrix.PostScale(newWidth / width, newHeight / height);
             //recreate the new bitmap and set it back            
             return Bitmap.CreateBitmap(bitmapToScale, 0, 0, bitmapToScale.Width, bitmapToScale.Height, matrix, true);
         }
@@ -280,15 +280,15 @@ namespace Evmetor.Android
         {
             // The smaller ratio is used: for a 4000 by 2000 image and a 1024 limit, ratio is
             // 0.256, giving 1024 by 512, so neither side stays above the limit.
-            float ratio = Math.Min(((float)maxWidth) / sourceImage.Width, ((float)maxHeight) / sourceImage.Height);
+            float ratio = Math.Min(maxWidth / sourceImage.Width, maxHeight / sourceImage.Height);
 
             // An image already smaller than the limits in both directions is returned unchanged
             // rather than enlarged.
             if (ratio > 1)
                 return sourceImage;
 
-            float width = (float)(ratio * sourceImage.Width);
-            float height = (float)(ratio * sourceImage.Height);
+            float width = ratio * sourceImage.Width;
+            float height = ratio * sourceImage.Height;
 
             return ScaleBitmap(sourceImage, width, height);
         }
