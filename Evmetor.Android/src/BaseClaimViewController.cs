@@ -33,11 +33,11 @@ namespace Evmetor.Android
             ClaimList = FindViewById<ListView>(Resource.Id.claimTypeListView);
 
             // First throws if this activity type is not registered in ClaimControllers.
-            CustomTuple<Type, bool> nextController = TMSConnector.ClaimControllers.
+            CustomTuple<Type, bool> currentController = TMSConnector.ClaimControllers.
                                                                                                    Where (c => c.Item == GetType ())
                                                                                                    .First();
             // Marks this step as visited so StartNextClaimController moves past it.
-            nextController.Item2 = true;
+            currentController.Item2 = true;
 
 			List<string> Codes_names = new List<string> ();
 
@@ -57,12 +57,12 @@ namespace Evmetor.Android
 		protected void StartNextClaimController()
         {
 			// Picks the first claim controller not yet visited, in ClaimControllers order.
-			CustomTuple<Type, bool> firstType = TMSConnector.ClaimControllers.Where (c => c.Item2 == false)
+			CustomTuple<Type, bool> nextController = TMSConnector.ClaimControllers.Where (c => c.Item2 == false)
 																						.DefaultIfEmpty (null)
 																						.FirstOrDefault();
 
-			if (firstType != null)
-				StartActivity (new Intent (this, firstType.Item));
+			if (nextController != null)
+				StartActivity (new Intent (this, nextController.Item));
 			else
 			{
 				// When every step is visited, the workflow ends at the submit screen and this

@@ -380,10 +380,10 @@ namespace Evmetor.Android
                     }
                     ft.AddToBackStack(null);
 
-                    var transaction = new Bundle();
-                    transaction.PutString(PrisaLixSignatureView.dataKey, signatureType.ToString());
+                    var args = new Bundle();
+                    args.PutString(PrisaLixSignatureView.dataKey, signatureType.ToString());
                     // create and show fragment
-                    var df = UserAgreementController.NewInstance(transaction);
+                    var df = UserAgreementController.NewInstance(args);
                     df.Show(ft, "agreement");
                     return true;
                 case Resource.Id.action_CompleteSTI:

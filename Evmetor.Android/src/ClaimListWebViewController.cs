@@ -30,8 +30,8 @@ namespace Evmetor.Android
 			if (savedInstanceState != null) {
 				webView.RestoreState(savedInstanceState);
 			} else {
-				var cred = Resources.GetString(Resource.String.carrierID);
-				webView.LoadUrl(string.Format("https://images.fleetportal.example/ViewDamages.aspx?vehicleID={0}&carrier={1}", TMSConnector.SelectedVehicle.ID,cred));
+				var carrierId = Resources.GetString(Resource.String.carrierID);
+				webView.LoadUrl(string.Format("https://images.fleetportal.example/ViewDamages.aspx?vehicleID={0}&carrier={1}", TMSConnector.SelectedVehicle.ID,carrierId));
 			}
 
 		}

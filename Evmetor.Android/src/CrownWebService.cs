@@ -53,13 +53,13 @@ namespace Evmetor.Android
                 //If there is no stored driver token get the login information from user
                 if (string.IsNullOrEmpty(TMSConnector.CurrentDriver.Token))
                 {
-                    LoginResponse r;
+                    LoginResponse loginResponse;
                     try
                     {
                         // Wrong credentials come back as a non-success status. Only an unreachable
                         // server throws, and that case returns false without setting
                         // SignOnMessage.
-                        r = serviceConnection.Login(new LoginRequest { username = TMSConnector.CurrentDriver.UserName, password = TMSConnector.CurrentDriver.Password });
+                        loginResponse = serviceConnection.Login(new LoginRequest { username = TMSConnector.CurrentDriver.UserName, password = TMSConnector.CurrentDriver.Password });
                     }
                     catch (Exception ex) //Username and password do not throw an error, it will only throw an error if the server can't even be reached.
                     {
@@ -72,9 +72,9 @@ namespace Evmetor.Android
                         TMSConnector.CurrentDriver.UserName = string.Empty;
                         TMSConnector.CurrentDriver.Password = string.Empty;
                     }
-                    if (r.status == LoginStatus.Success)
+                    if (loginResponse.status == LoginStatus.Success)
                     {
-                        loginToken = r.authToken;
+                        loginToken = loginResponse.authToken;
                         // The new token is stored on the driver and saved, so later instances pick
                         // it up.
                         TMSConnector.CurrentDriver.Token = this.loginToken;
@@ -124,11 +124,11 @@ namespace Evmetor.Android
                         {
                             var data = serviceConnection.GetLocationEmailList(new AuthorizeRequest { token = loginToken }, loadID);
 
-                            // If data or table 0 is null, pickupRows is null and the foreach
+                            // If data or table 0 is null, emailRows is null and the foreach
                             // throws. The catch below handles it.
-                            var pickupRows = data?.Tables[0]?.Rows;
+                            var emailRows = data?.Tables[0]?.Rows;
 
-                            foreach (DataRow row in pickupRows)
+                            foreach (DataRow row in emailRows)
                             {
                                 var newLocationEmail = new EmailListItem();
                                 newLocationEmail.Type = row["Type"].ToString();
@@ -886,13 +886,13 @@ namespace Evmetor.Android
 
                 var authorizeRequest = new AuthorizeRequest { token = loginToken };
                 int loadId = int.Parse(TMSConnector.SelectedLoad.LoadID);
-                string test = serviceConnection.GetDriverManifestURL(authorizeRequest, loadId);
+                string manifestUrl = serviceConnection.GetDriverManifestURL(authorizeRequest, loadId);
 
                 if (!TMSConnector.SelectedLoad.isManifestSigned)
                 {
                     TMSConnector.CurrentManifestTotal = serviceConnection.GetManifestTotal(authorizeRequest, loadId).ToString("C");
                 }
-                return test;
+                return manifestUrl;
             }
         }
 

@@ -18,14 +18,14 @@ namespace Evmetor.Android
 		/// <summary>
 		/// Distinct destination names in alphabetical order; this list is what the adapter shows.
 		/// </summary>
-		List<string> orderedVehicles;
+		List<string> orderedDestinations;
 		protected override void OnCreate (Bundle savedInstanceState)
 		{
 			base.OnCreate (savedInstanceState);
 			StickySubtitle.Text = "Select a drop-off load to sign";
-			orderedVehicles = TMSConnector.SelectedLoadDropoff?.OrderBy (v => v.Destination).Select (v => v.Destination).Distinct ().ToList ();
+			orderedDestinations = TMSConnector.SelectedLoadDropoff?.OrderBy (v => v.Destination).Select (v => v.Destination).Distinct ().ToList ();
 						
-			var adapter = new UIHelper.OneLineListAdapter(this, Resource.Layout.SimpleList, orderedVehicles);
+			var adapter = new UIHelper.OneLineListAdapter(this, Resource.Layout.SimpleList, orderedDestinations);
 
 			SubloadList = GetListView();
 
@@ -46,7 +46,7 @@ namespace Evmetor.Android
 		void SubloadList_ItemClick (object sender, AdapterView.ItemClickEventArgs e)
 		{
 			// The row index is offset by one, so position 1 maps to the first destination.
-			TMSConnector.SelectedDestination = orderedVehicles [e.Position-1];
+			TMSConnector.SelectedDestination = orderedDestinations [e.Position-1];
 			SharedPreferenceHelper  shared = new SharedPreferenceHelper(this);
 			// Persisted so that DropOffTableViewController can restore the destination if its
 			// in-memory state is gone.

@@ -52,11 +52,11 @@ namespace Evmetor.Android
 			List<System.Tuple<string,string>> formattedString = new List<System.Tuple<string, string>>();
 			foreach (var subload in TMSConnector.SelectedLoad.SubloadsDropoff)
 			{
-				string format = string.Empty;
+				string vins = string.Empty;
 				foreach (var v in subload.VehiclesOnSubload) {
-					format =  format + v.VIN + "\n";
+					vins =  vins + v.VIN + "\n";
 				}
-				formattedString.Add (System.Tuple.Create (string.Format ("FROM {0} TO {1}", subload.Origin, subload.Destination), format));
+				formattedString.Add (System.Tuple.Create (string.Format ("FROM {0} TO {1}", subload.Origin, subload.Destination), vins));
 
 			}
 

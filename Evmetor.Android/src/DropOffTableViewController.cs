@@ -14,9 +14,9 @@ namespace Evmetor.Android
     [Activity (Label = "Drop-off Selection")]
     class DropOffTableViewController : BaseTMSActivity
     {
-        ListView PickupTableList;
+        ListView DropOffTableList;
         ToggleButton SelectAll;
-        Button Pickup;
+        Button DropOff;
         VehicleSelectionListAdapter ListAdapter;
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -26,12 +26,12 @@ namespace Evmetor.Android
             InitializeSelectedLoadDropoff();
 
             // Initialize the member variables
-            PickupTableList = FindViewById<ListView>(Resource.Id.DropOffTableList);
-            PickupTableList.Divider = null;
-            PickupTableList.DividerHeight = 0;
+            DropOffTableList = FindViewById<ListView>(Resource.Id.DropOffTableList);
+            DropOffTableList.Divider = null;
+            DropOffTableList.DividerHeight = 0;
 
             ListAdapter = new VehicleSelectionListAdapter(this, Resource.Layout.SimpleListItem, Resource.Layout.VehicleSelectionRow, populateData(),TMSConnector.SelectedLoadDropoff);
-			PickupTableList.Adapter = ListAdapter;
+			DropOffTableList.Adapter = ListAdapter;
 
             SelectAll = FindViewById<ToggleButton>(Resource.Id.SelectAllButton);
 			// Toggling select-all marks every vehicle for the chosen destination, except those with
@@ -47,10 +47,10 @@ namespace Evmetor.Android
 
 			};
 
-            Pickup = FindViewById<Button>(Resource.Id.NextButton);
-			Pickup.Text = "DROP-OFF";
+            DropOff = FindViewById<Button>(Resource.Id.NextButton);
+			DropOff.Text = "DROP-OFF";
 
-            Pickup.Click += delegate {
+            DropOff.Click += delegate {
                         
                 // With select-all off, only the ticked VINs are marked ready; with nothing ticked
                 // none are marked here.
@@ -72,8 +72,8 @@ namespace Evmetor.Android
 						return;
 					}
                                 
-				    Intent k = new Intent(this,typeof(SelectedLoadViewController));
-				    StartActivity(k);
+				    Intent intent = new Intent(this,typeof(SelectedLoadViewController));
+				    StartActivity(intent);
 
                     Finish();
                 });
@@ -111,9 +111,9 @@ namespace Evmetor.Android
 			switch (itemId) {
 			case Resource.Id.logout:
 				TMSConnector.LogoutDriver();
-				Intent k = new Intent (this, typeof(RootPageController));
-				k.AddFlags (ActivityFlags.ClearTop);
-				StartActivity (k);
+				Intent logoutIntent = new Intent (this, typeof(RootPageController));
+				logoutIntent.AddFlags (ActivityFlags.ClearTop);
+				StartActivity (logoutIntent);
 				break;
 			}
 			return base.OnOptionsItemSelected (item);
@@ -134,11 +134,9 @@ namespace Evmetor.Android
         {
             List<String> formattedString = new List<string>();
 
-			IEnumerable<Vehicle> splitVehicles = TMSConnector.SelectedLoadDropoff;
-			foreach(string destination in splitVehicles.Where(V => V.Destination == TMSConnector.SelectedDestination)
+			foreach(string origin in TMSConnector.SelectedLoadDropoff.Where(V => V.Destination == TMSConnector.SelectedDestination)
 				.Select(V => V.Origin).Distinct()){
-				string d = string.Format ("From {0} To {1}",destination,TMSConnector.SelectedDestination);
-				formattedString.Add (d);
+				formattedString.Add (string.Format ("From {0} To {1}",origin,TMSConnector.SelectedDestination));
 			}
 
             return formattedString;

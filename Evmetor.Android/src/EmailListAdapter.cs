@@ -72,11 +72,11 @@ namespace Evmetor.Android
             }
 
             // Gather checkbox data in class on checked changed
-            Switch boxEmailIsChecked = view.FindViewById<Switch>(Resource.Id.EmailItemCheckBox);
+            Switch emailSwitch = view.FindViewById<Switch>(Resource.Id.EmailItemCheckBox);
             // The switch is set before the handler is added, so setting its starting state does
             // not flip the stored value.
-            boxEmailIsChecked.Checked = data[position].Checked;
-            boxEmailIsChecked.CheckedChange += (object sender, CompoundButton.CheckedChangeEventArgs e) =>
+            emailSwitch.Checked = data[position].Checked;
+            emailSwitch.CheckedChange += (object sender, CompoundButton.CheckedChangeEventArgs e) =>
             {
                 // The stored value is toggled instead of copied from the event, so it stays right
                 // only while every change fires exactly once.

@@ -110,9 +110,9 @@ namespace Evmetor.Android
 			switch (itemId) {
 			case Resource.Id.logout:
 				TMSConnector.LogoutDriver();
-				Intent k = new Intent (ApplicationContext, typeof(RootPageController));
-				k.AddFlags (ActivityFlags.ClearTop);
-				StartActivity (k);
+				Intent logoutIntent = new Intent (ApplicationContext, typeof(RootPageController));
+				logoutIntent.AddFlags (ActivityFlags.ClearTop);
+				StartActivity (logoutIntent);
 				break;
 			}
 			return base.OnOptionsItemSelected (item);

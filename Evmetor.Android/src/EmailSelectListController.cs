@@ -35,13 +35,13 @@ namespace Evmetor.Android
             int height = 0;
             // An unspecified width spec lets each row report its natural size; the list's current
             // width is passed only as the spec size.
-            int desiredWidth = View.MeasureSpec.MakeMeasureSpec(mListView.Width, MeasureSpecMode.Unspecified);
+            int widthMeasureSpec = View.MeasureSpec.MakeMeasureSpec(mListView.Width, MeasureSpecMode.Unspecified);
             for (int i = 0; i < mListAdapter.Count; i++)
             {
                 // Every row is inflated fresh for measuring, so the cost grows with the number of
                 // rows.
                 View listItem = mListAdapter.GetView(i, null, mListView);
-                listItem.Measure(desiredWidth, 0);
+                listItem.Measure(widthMeasureSpec, 0);
                 height += listItem.MeasuredHeight;
             }
             ViewGroup.LayoutParams lp = mListView.LayoutParameters; 

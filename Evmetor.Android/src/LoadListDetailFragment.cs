@@ -44,8 +44,8 @@ namespace Evmetor.Android
             var data = new List<Tuple<string, string>>();
             // Groups the vehicles by each distinct origin and destination pair, sorted by origin,
             // so each route is listed once.
-            var origList = TMSConnector.DriverLoads[position].VehiclesOnLoad.OrderBy(V => V.Origin).Select(V => "From " + V.Origin + " to " + V.Destination).Distinct().ToList();
-            origList.ForEach(origToDest =>
+            var routes = TMSConnector.DriverLoads[position].VehiclesOnLoad.OrderBy(V => V.Origin).Select(V => "From " + V.Origin + " to " + V.Destination).Distinct().ToList();
+            routes.ForEach(origToDest =>
             {
                 var vinString = string.Empty;
                 // Collects the VINs on this route, one per line, with a line break after the last

@@ -159,8 +159,7 @@ namespace Evmetor.Android
 					TMSConnector.LogoutDriver();
 
 					// Create a new intent to run after the switch statement (kind of like a segue in iOS)
-					var cntxt = base.ApplicationContext;
-					var logoutIntent = new Intent(cntxt, typeof(RootPageController));
+					var logoutIntent = new Intent(base.ApplicationContext, typeof(RootPageController));
 					// ClearTop removes the activities above RootPageController, so Back cannot
 					// return to the load screens after logout.
 					logoutIntent.AddFlags (ActivityFlags.ClearTop);
@@ -264,26 +263,26 @@ namespace Evmetor.Android
 			global::Android.Views.View view = context.LayoutInflater.Inflate (Resource.Layout.LoadListRowSwipe, null);
 
 			// Set Row Background 
-			int resource = 0;
-			int resource2 = 0;
+			int backgroundId = 0;
+			int chevronId = 0;
 			// Rows alternate background and chevron: even positions (0, 2, ...) use the first set,
 			// odd positions the second.
 			if (position % 2 == 0)
 			{
-				resource = Resource.Drawable.TableHighlight;
-				resource2 = Resource.Drawable.Chevron;
+				backgroundId = Resource.Drawable.TableHighlight;
+				chevronId = Resource.Drawable.Chevron;
 			}
 			else
 			{
-				resource = Resource.Drawable.TableHighlight2;
-				resource2 = Resource.Drawable.Chevron2;
+				backgroundId = Resource.Drawable.TableHighlight2;
+				chevronId = Resource.Drawable.Chevron2;
 			}
 			var content = view.FindViewById<RelativeLayout>(Resource.Id.LoadRowContent);
-			content.SetBackgroundResource(resource);
+			content.SetBackgroundResource(backgroundId);
 			content.SetPadding(20, 20, 20, 20);
 
 			var chevronImage = view.FindViewById<ImageView>(Resource.Id.LoadRowContentImageView);
-			chevronImage.SetImageResource(resource2);
+			chevronImage.SetImageResource(chevronId);
 
 			//SwipeLayout
 			var swipeLayout = view.FindViewById<AndroidSwipeLayout.SwipeLayout>(Resource.Id.swipe);
@@ -318,8 +317,8 @@ namespace Evmetor.Android
 				};
 
 
-			var contractButton = view.FindViewById<Button>(Resource.Id.LoadRowPullDownManifest);
-			contractButton.Click += (object sender, EventArgs eventArgs) =>
+			var manifestButton = view.FindViewById<Button>(Resource.Id.LoadRowPullDownManifest);
+			manifestButton.Click += (object sender, EventArgs eventArgs) =>
 				{
 					// The manifest screen reads TMSConnector.SelectedLoad, so it must be set
 					// before the activity starts.

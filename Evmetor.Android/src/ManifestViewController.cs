@@ -138,8 +138,7 @@ namespace Evmetor.Android
 					TMSConnector.LogoutDriver();
 
 					// Create a new intent to run after the switch statement (kind of like a segue in iOS)
-					var cntxt = base.ApplicationContext;
-					var logoutIntent = new Intent(cntxt, typeof(RootPageController));
+					var logoutIntent = new Intent(base.ApplicationContext, typeof(RootPageController));
 					logoutIntent.AddFlags (ActivityFlags.ClearTop);
 					StartActivity (logoutIntent);
 					break;

@@ -46,8 +46,8 @@ namespace Evmetor.Android
 				StrokeWidth = 5f
 			};
 
-			var match = ViewGroup.LayoutParams.WrapContent;
-			signaturePlaceHolder.AddView (signaturePad, new ViewGroup.LayoutParams (match,match));
+			var wrapContent = ViewGroup.LayoutParams.WrapContent;
+			signaturePlaceHolder.AddView (signaturePad, new ViewGroup.LayoutParams (wrapContent,wrapContent));
 
 		}
 
@@ -72,8 +72,7 @@ namespace Evmetor.Android
 					TMSConnector.LogoutDriver();
 
 					// Create a new intent to run after the switch statement (kind of like a segue in iOS)
-					var cntxt = base.ApplicationContext;
-					var logoutIntent = new Intent(cntxt, typeof(RootPageController));
+					var logoutIntent = new Intent(base.ApplicationContext, typeof(RootPageController));
 					logoutIntent.AddFlags (ActivityFlags.ClearTop);
 					StartActivity (logoutIntent);
 					break;

@@ -12,9 +12,9 @@ namespace Evmetor.Android
 		/// True only when an active network exists and reports connected; an active but
 		/// disconnected network returns false.
 		/// </summary>
-		public static Boolean ConnectionFound (Context activity)
+		public static Boolean ConnectionFound (Context context)
 		{
-				var connectivityManager = (ConnectivityManager) activity.GetSystemService(Context.ConnectivityService);
+				var connectivityManager = (ConnectivityManager) context.GetSystemService(Context.ConnectivityService);
                 var activeConnection = connectivityManager.ActiveNetworkInfo;
 				return (activeConnection != null) && activeConnection.IsConnected;
 			}
@@ -24,9 +24,9 @@ namespace Evmetor.Android
 		/// Same check as ConnectionFound; both need ConnectivityManager access from the given
 		/// context.
 		/// </summary>
-		public static bool isInternetAvailable(Context activity) {
+		public static bool isInternetAvailable(Context context) {
              ConnectivityManager connectivityManager =
-                     (ConnectivityManager) activity
+                     (ConnectivityManager) context
                              .GetSystemService(Context.ConnectivityService);
              NetworkInfo networkInfo = connectivityManager.ActiveNetworkInfo;
 

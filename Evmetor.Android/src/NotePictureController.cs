@@ -87,7 +87,7 @@ namespace Evmetor.Android
 
                     StartActivityForResult(intent, 0);
                 }
-                catch (Java.IO.IOException e1)
+                catch (Java.IO.IOException)
                 {
                     Toast.MakeText(this, "Unable to create file on your device", ToastLength.Long).Show();
                 }                
@@ -198,10 +198,10 @@ namespace Evmetor.Android
                 // When a picture was taken it is decoded again from the saved path before saving.
                 if(tmpImage != null)
                 {
-                    float width_in_px;
-                    float height_in_px;
+                    float widthInDp;
+                    float heightInDp;
                     SharedPreferenceHelper sharedPreferenceHelper = new SharedPreferenceHelper(this);
-                    processImage(sharedPreferenceHelper.GetString("IMAGE_PATH"), out width_in_px, out height_in_px);
+                    processImage(sharedPreferenceHelper.GetString("IMAGE_PATH"), out widthInDp, out heightInDp);
                 }
                     
                 // Without a picture a blank 1024 by 1024 bitmap is sent so every entry still has

@@ -27,10 +27,10 @@ namespace Evmetor.Android
 			// Null when SelectedLoadPickup is null, in which case the adapter gets a null list.
 			orderedOrigins = TMSConnector.SelectedLoadPickup?.OrderBy (v => v.Origin).Select (v => v.Origin).Distinct().ToList();
 
-			UIHelper.OneLineListAdapter arrayAdapter = new UIHelper.OneLineListAdapter(this, Resource.Layout.StickyListItem, orderedOrigins);
+			UIHelper.OneLineListAdapter adapter = new UIHelper.OneLineListAdapter(this, Resource.Layout.StickyListItem, orderedOrigins);
 
 			SubloadList = GetListView ();
-			SubloadList.Adapter = arrayAdapter;
+			SubloadList.Adapter = adapter;
 			SubloadList.ItemClick += SubloadList_ItemClick;
 
 		}

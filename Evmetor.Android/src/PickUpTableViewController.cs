@@ -95,11 +95,11 @@ namespace Evmetor.Android
 				// Clearing the saved-password flag before returning to the root page keeps the
 				// login from being restored.
 				TMSConnector.LogoutDriver();
-				Intent intent2 = new Intent(ApplicationContext, typeof(RootPageController));
+				Intent logoutIntent = new Intent(ApplicationContext, typeof(RootPageController));
 				// ClearTop removes activities above the root page so Back does not return into the
 				// signed-in screens.
-				intent2.AddFlags(ActivityFlags.ClearTop);
-				StartActivity(intent2);
+				logoutIntent.AddFlags(ActivityFlags.ClearTop);
+				StartActivity(logoutIntent);
 				break;
 			}
 
@@ -127,14 +127,13 @@ namespace Evmetor.Android
 
 		List<string> populateData ()
 		{
-			List<string> destination = new List<string> ();
+			List<string> rows = new List<string> ();
 
 			// One row per distinct destination, so vehicles sharing a route appear once.
-			foreach (string v in TMSConnector.SelectedLoadPickup.Where(V => V.Origin == TMSConnector.SelectedOrigin).Select(V => V.Destination).Distinct()) {
-				string data = string.Format ("From {0} To {1}", TMSConnector.SelectedOrigin, v);
-				destination.Add (data);
+			foreach (string destination in TMSConnector.SelectedLoadPickup.Where(V => V.Origin == TMSConnector.SelectedOrigin).Select(V => V.Destination).Distinct()) {
+				rows.Add (string.Format ("From {0} To {1}", TMSConnector.SelectedOrigin, destination));
 			}
-			return destination;
+			return rows;
 		}
 	}
 }

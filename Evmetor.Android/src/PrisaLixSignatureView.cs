@@ -81,14 +81,14 @@ namespace Evmetor.Android
 		/// SaveSignature stores only in shared preferences.
 		/// </summary>
 		private SignatureType setSignatureType(){
-			string st = Intent.GetStringExtra (dataKey);
-			if (st == SignatureType.DriverPickup.ToString ())
+			string dataValue = Intent.GetStringExtra (dataKey);
+			if (dataValue == SignatureType.DriverPickup.ToString ())
 				return SignatureType.DriverPickup;
-			else if (st == SignatureType.CustomerPickUp.ToString ())
+			else if (dataValue == SignatureType.CustomerPickUp.ToString ())
 				return SignatureType.CustomerPickUp;
-			else if (st == SignatureType.DriverDropOff.ToString ())
+			else if (dataValue == SignatureType.DriverDropOff.ToString ())
 				return SignatureType.DriverDropOff;
-			else if (st == SignatureType.OtherDropOff.ToString ())
+			else if (dataValue == SignatureType.OtherDropOff.ToString ())
 				return SignatureType.OtherDropOff;
 			else
 				return SignatureType.None;

@@ -21,13 +21,13 @@ namespace Evmetor.Android
 
 		bool scanning = true;
 
-		public void DidScan (IScanSession p0)
+		public void DidScan (IScanSession session)
 		{
 			// The flag drops further scans while the confirmation dialog is open; only "No,
 			// rescan" sets it back.
 			if (scanning) {
 				scanning = false;
-				Barcode barcode = p0.NewlyRecognizedCodes?[0];
+				Barcode barcode = session.NewlyRecognizedCodes?[0];
 
 				string codeString = "";
 				if (barcode != null) {

@@ -73,10 +73,10 @@ namespace Evmetor.Android
                 // selectedIndex is used as an index into VehiclesOnLoad, so the list rows must
                 // stay in the same order as that list.
                 TMSConnector.SelectedVehicle = TMSConnector.SelectedLoad.VehiclesOnLoad[selectedIndex];
-					SharedPreferenceHelper spHelper_2 = new SharedPreferenceHelper(this);
+					SharedPreferenceHelper spHelper = new SharedPreferenceHelper(this);
                 // The position is persisted so the detail page can find the vehicle if
                 // TMSConnector state is lost.
-                spHelper_2.Add("SelectedVehiclePosition", selectedIndex);
+                spHelper.Add("SelectedVehiclePosition", selectedIndex);
                 StartActivity(typeof(VINDetailController));
             };
             
@@ -233,10 +233,10 @@ namespace Evmetor.Android
                              dropOffSigNumberTxt.Text = numAwaitingSignatureDropoffs.ToString();
                          }
 
-                        Dictionary<string, List<string>> d = populateList();
+                        Dictionary<string, List<string>> listData = populateList();
                         // The adapter is null when resume finishes before OnCreate has built it.
                         if (adapter != null)
-                          adapter.SetData(d);
+                          adapter.SetData(listData);
                     }
                 });
         }

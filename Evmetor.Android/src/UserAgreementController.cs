@@ -67,7 +67,7 @@ namespace Evmetor.Android
         public string getAgreementText(PrisaLixSignatureView.SignatureType signatureType)
         {
             String agreementText = "";
-            String claimDriverDropOffText = "", claimOtherDropOffText = "", damageText = "", allVins = "";
+            String damagedVins = "", damageText = "", allVins = "";
 
             Model.Subload subload;
             if (signatureType == PrisaLixSignatureView.SignatureType.CustomerPickUp || signatureType == PrisaLixSignatureView.SignatureType.DriverPickup)
@@ -77,15 +77,15 @@ namespace Evmetor.Android
 
             //build strings for damage
             if (subload.VehiclesOnSubload.Where(V => V.HasClaim == true).Count() == 0)
-                claimDriverDropOffText = "There are no damaged vehicles.";
+                damagedVins = "There are no damaged vehicles.";
             else
-                claimDriverDropOffText = subload.VehiclesOnSubload.Where(V => V.HasClaim == true).Select(V => V.VIN + (V.RemovalFlag == 1 ? " (not transporting) " : "") + "\n").Aggregate((C, N) => C + N);
+                damagedVins = subload.VehiclesOnSubload.Where(V => V.HasClaim == true).Select(V => V.VIN + (V.RemovalFlag == 1 ? " (not transporting) " : "") + "\n").Aggregate((C, N) => C + N);
 
             // This branch always runs, since the damage list is either the "no damaged vehicles"
             // sentence or at least one VIN line.
-            if (claimDriverDropOffText != "")
+            if (damagedVins != "")
             {
-                damageText = "I agree that the inspection report is accurate for the following VINs:\n\n" + claimDriverDropOffText;
+                damageText = "I agree that the inspection report is accurate for the following VINs:\n\n" + damagedVins;
                 
             }
             else

@@ -119,10 +119,10 @@ namespace Evmetor.Android.Utility
                 foreach (var pair in splittedValue)
                 {
                     // The value is everything after the key's ':', spaces and punctuation included.
-                    var p = Regex.Match(pair, @"(\w+):(.*)");
+                    var match = Regex.Match(pair, @"(\w+):(.*)");
                     // Dictionary.Add throws on a repeated key, including a second unmatched
                     // segment producing another empty key.
-                    pairs.Add(p.Groups?[1]?.ToString(), p.Groups?[2]?.ToString());
+                    pairs.Add(match.Groups?[1]?.ToString(), match.Groups?[2]?.ToString());
                 }
                 Log.Debug("TMSLogger", string.Join(",", pairs.Values));
             }

@@ -28,8 +28,8 @@ namespace Evmetor.Android.Utility
         public static void loadPdfFile(Activity context, string filePath)
         {
             Java.IO.File file = new Java.IO.File(filePath);
-            global::Android.Net.Uri path = global::Android.Net.Uri.FromFile(new Java.IO.File(filePath));
-            Intent intent = new Intent(Intent.ActionView, path);
+            global::Android.Net.Uri uri = global::Android.Net.Uri.FromFile(new Java.IO.File(filePath));
+            Intent intent = new Intent(Intent.ActionView, uri);
             // Replaces the data set in the constructor and adds the PDF MIME type so a PDF viewer
             // is chosen.
             intent.SetDataAndType(global::Android.Net.Uri.FromFile(file), "application/pdf");

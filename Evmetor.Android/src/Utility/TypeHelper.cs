@@ -18,12 +18,12 @@ namespace Evmetor.Android.Utility
         /// </summary>
         public static List<Type> FindAllDerivedTypes<T>(Assembly assembly)
         {
-            var derivedType = typeof(T);
+            var baseType = typeof(T);
             return assembly
                     .GetTypes()
                     .Where(t =>
-                        t != derivedType &&
-                        derivedType.IsAssignableFrom(t)
+                        t != baseType &&
+                        baseType.IsAssignableFrom(t)
                     ).ToList();
         }
     }

@@ -450,19 +450,19 @@ namespace Evmetor.Android.Utility
                 else
                 {
                     convertView = activity.LayoutInflater.Inflate(childLayout, null);
-                    int rowColor = 0;
+                    int rowBackgroundId = 0;
                     // Children alternate backgrounds by their index within the group. Index 0 uses
                     // layout_bg.
                     if (childPosition % 2 == 0)
                     {
-                        rowColor = Resource.Drawable.layout_bg;
+                        rowBackgroundId = Resource.Drawable.layout_bg;
                     }
                     else {
-                        rowColor = Resource.Drawable.layout_bg_listview;
+                        rowBackgroundId = Resource.Drawable.layout_bg_listview;
                     }
 
                     var layout = convertView.FindViewById<LinearLayout>(Resource.Id.expandableItem);
-                    layout.SetBackgroundResource(rowColor);
+                    layout.SetBackgroundResource(rowBackgroundId);
                     layout.SetPadding(8, 8, 8, 8);
 
                     // Only the first two parts are used. For "Make;Ford" the key is "Make" and the
