@@ -61,9 +61,8 @@ namespace Evmetor.Android
                         // SignOnMessage.
                         loginResponse = serviceConnection.Login(new LoginRequest { username = TMSConnector.CurrentDriver.UserName, password = TMSConnector.CurrentDriver.Password });
                     }
-                    catch (Exception ex) //Username and password do not throw an error, it will only throw an error if the server can't even be reached.
+                    catch (Exception) //Username and password do not throw an error, it will only throw an error if the server can't even be reached.
                     {
-                        var msg = ex.Message;
                         return false;
                     }
                     //If the option to save password is off then clear the stored password
@@ -83,9 +82,7 @@ namespace Evmetor.Android
                     }
                     else
                     {
-                        var msg = "Unable to sign on. Either your session is expired or incorrect credentials were entered.";
-
-                        TMSConnector.SignOnMessage = msg;
+                        TMSConnector.SignOnMessage = "Unable to sign on. Either your session is expired or incorrect credentials were entered.";
                         return false;
                     }
                 }
@@ -551,9 +548,8 @@ namespace Evmetor.Android
                 }
 
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                var temp = ex.Message;
                 // As getLoadsFromServer does, a failed fetch reaches the caller rather than
                 // passing for an empty or partial list.
                 throw;
@@ -805,10 +801,7 @@ namespace Evmetor.Android
                 int index = 0;
                 foreach (ClaimSelections e in results)
                 {
-                    string code = e.code;
-                    string definition = e.definition;
-
-                    entryDictionary[index++] = new Tuple<string, string>(code, definition);
+                    entryDictionary[index++] = new Tuple<string, string>(e.code, e.definition);
                 }
                 return entryDictionary;
             }
@@ -1144,7 +1137,7 @@ namespace Evmetor.Android
                     }
                 }
 
-                var result = serviceConnection.CreatePickUpPDFWithRemark(new AuthorizeRequest { token = loginToken },
+                serviceConnection.CreatePickUpPDFWithRemark(new AuthorizeRequest { token = loginToken },
                 TMSConnector.SelectedLoad.LoadCache.OtherSignature,
                 STI ? "STIB8E8STI" : TMSConnector.SelectedLoad.LoadCache.OtherSignee,
                 TMSConnector.SelectedLoad.LoadCache.DriverSignature,
@@ -1190,7 +1183,7 @@ namespace Evmetor.Android
             {
                 serviceConnection.EPODHeaderValue = header;
 
-                var result = serviceConnection.CreatePickUpPDFWithRemark(new AuthorizeRequest { token = loginToken },
+                serviceConnection.CreatePickUpPDFWithRemark(new AuthorizeRequest { token = loginToken },
                 TMSConnector.SelectedLoad.LoadCache.OtherSignature,
                 STI ? "STIB8E8STI" : TMSConnector.SelectedLoad.LoadCache.OtherSignee,
                 TMSConnector.SelectedLoad.LoadCache.DriverSignature,
@@ -1313,9 +1306,7 @@ namespace Evmetor.Android
                 {
                     try
                     {
-                        var tasks = Task.Run(() => serviceConnection.SaveVehicleDamagePictures(request, id, picture.Image, picture.Note, picture.Name));
-                       
-                        await tasks;
+                        await Task.Run(() => serviceConnection.SaveVehicleDamagePictures(request, id, picture.Image, picture.Note, picture.Name));
                         
                     }
                     catch (WebException ex)

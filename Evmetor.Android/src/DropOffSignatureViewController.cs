@@ -31,8 +31,7 @@ namespace Evmetor.Android
 		public void SubloadList_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
 		{
 			// The row index is offset by one, so position 1 maps to the first drop-off subload.
-			Subload subload = TMSConnector.SelectedLoad.SubloadsDropoff [e.Position-1];
-			TMSConnector.SelectedSubloadDropoff = subload;
+			TMSConnector.SelectedSubloadDropoff = TMSConnector.SelectedLoad.SubloadsDropoff [e.Position-1];
 			SharedPreferenceHelper shared = new SharedPreferenceHelper(this);
 			// The zero-based subload index is saved for restoring the selection later.
 			shared.Add("SelectedSubloadDropoffPosition",e.Position-1);

@@ -120,17 +120,14 @@ namespace Evmetor.Android
 				TMSConnector.getLoadsSync (this);
 				SharedPreferenceHelper pref = new SharedPreferenceHelper (this);
 
-				int selected = pref.GetInt ("SelectedLoadPosition");
-				TMSConnector.SelectedLoad = TMSConnector.DriverLoads [selected];
+				TMSConnector.SelectedLoad = TMSConnector.DriverLoads [pref.GetInt ("SelectedLoadPosition")];
 				// The subload is picked after setSelectedLoad, so the subload lists are read from
 				// the newly selected load.
 				TMSConnector.setSelectedLoad ();
 				if (workFlow == Workflow.Pickup) {
-					int d = pref.GetInt("SelectedSubloadPickupPosition");
-					TMSConnector.SelectedSubloadPickup = TMSConnector.SelectedLoad.SubloadsPickup[d];
+					TMSConnector.SelectedSubloadPickup = TMSConnector.SelectedLoad.SubloadsPickup[pref.GetInt("SelectedSubloadPickupPosition")];
 				} else {
-					int d = pref.GetInt("SelectedSubloadDropoffPosition");
-					TMSConnector.SelectedSubloadDropoff = TMSConnector.SelectedLoad.SubloadsDropoff[d];			
+					TMSConnector.SelectedSubloadDropoff = TMSConnector.SelectedLoad.SubloadsDropoff[pref.GetInt("SelectedSubloadDropoffPosition")];			
 				}
 			}
 		}

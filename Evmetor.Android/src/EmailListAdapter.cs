@@ -52,10 +52,9 @@ namespace Evmetor.Android
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View view = convertView;
             // A new row is inflated on every call and convertView is not reused, so each row gets
             // its own switch and handler.
-            view = context.LayoutInflater.Inflate(Resource.Layout.EmailListItem, null);
+            View view = context.LayoutInflater.Inflate(Resource.Layout.EmailListItem, null);
 
             TextView textView = view.FindViewById<TextView>(Resource.Id.EmailItemText);
             textView.Text = data[position].Email;

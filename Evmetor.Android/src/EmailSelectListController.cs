@@ -131,10 +131,8 @@ namespace Evmetor.Android
                 // the driver loads must be in the same order as when it was saved.
                 TMSConnector.SelectedLoad = TMSConnector.DriverLoads[spHelper.GetInt("SelectedLoadPosition")];
                 TMSConnector.setSelectedLoad();
-                var load = TMSConnector.SelectedLoad;
-                var vehicles = TMSConnector.SelectedLoad.VehiclesOnLoad;
                 // Vehicles are kept sorted by status; a null vehicle list stays null.
-                load.VehiclesOnLoad = vehicles?.OrderBy(V => V.Status).ToList();
+                TMSConnector.SelectedLoad.VehiclesOnLoad = TMSConnector.SelectedLoad.VehiclesOnLoad?.OrderBy(V => V.Status).ToList();
             }
 
             // Emails are fetched only while the cache is empty, so a cached list is reused.

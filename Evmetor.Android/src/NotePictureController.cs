@@ -127,14 +127,13 @@ namespace Evmetor.Android
             widthInDp = ConvertPixelsToDp(displayMetrics.WidthPixels) * (0.8f);
             heightInDp = ConvertPixelsToDp(displayMetrics.HeightPixels) * (0.8f);
 
-            Bitmap originalImage = null;
 
             //Loads the image path            
             BitmapFactory.Options options = new BitmapFactory.Options();
             options.InJustDecodeBounds = true;
             // With InJustDecodeBounds set, this pass reads only the dimensions and returns no
             // bitmap.
-            originalImage = BitmapFactory.DecodeFile(path, options);
+            BitmapFactory.DecodeFile(path, options);
 
             //Image width and height            
             int imageWidth = options.OutWidth;

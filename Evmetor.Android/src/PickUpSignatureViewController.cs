@@ -44,8 +44,7 @@ namespace Evmetor.Android
 		public void SubloadList_ItemClick(object sender, AdapterView.ItemClickEventArgs e){
 			// The list position is offset by one, which implies one row sits above the data rows;
 			// position 0 would give index -1 and throw.
-			Subload selectedSubload = TMSConnector.SelectedLoad.SubloadsPickup[e.Position-1];
-			TMSConnector.SelectedSubloadPickup = selectedSubload;
+			TMSConnector.SelectedSubloadPickup = TMSConnector.SelectedLoad.SubloadsPickup[e.Position-1];
 
 			var pref = new SharedPreferenceHelper (this);
 			// The index is stored so that EPODReportViewController can restore this subload if the

@@ -75,16 +75,14 @@ namespace Evmetor.Android.Model
 
 		public static async Task getLoads(Context context)
 		{
-			List<Load> loads = await new CrownWebService (context).getLoadsFromServer ();
-			DriverLoads = loads;
+			DriverLoads = await new CrownWebService (context).getLoadsFromServer ();
 		}
 		public static void getLoadsSync(Context context){
 			DriverLoads = new CrownWebService (context).getLoadsFromServerSync();
 		}
 
 		public static async Task GetLocationEmails(Context context,int loadID){
-			List<EmailListItem>list = await new CrownWebService (context).getLocationEmailList (loadID);
-			LocationEmails = list;
+			LocationEmails = await new CrownWebService (context).getLocationEmailList (loadID);
 		}
 
 		#region Driver Related Functions

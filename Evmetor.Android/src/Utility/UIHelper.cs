@@ -187,7 +187,7 @@ namespace Evmetor.Android.Utility
 
             //run the alert in UI thread to display in the screen
             context.RunOnUiThread(() => {
-                AlertDialog dialog = alert.Show();
+                alert.Show();
 
             });
         }
@@ -217,7 +217,7 @@ namespace Evmetor.Android.Utility
 			
 			//run the alert in UI thread to display in the screen
 			context.RunOnUiThread(() => {
-				AlertDialog dialog = alert.Show();
+				alert.Show();
 				
 			});
         }   
@@ -238,7 +238,7 @@ namespace Evmetor.Android.Utility
 				                    }
 			                    });
 			context.RunOnUiThread(() => {
-				AlertDialog dialog = alert.Show();
+				alert.Show();
 			});
 
 		}
